@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace EvlaVik.Office.Word
+{
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    [ComVisible(true)]
+    public class WordDocuments : IDisposable
+    {
+        private List<WordDocument> documents;
+        public int Count
+        {
+            get
+            {
+                return this.documents.Count;
+            }
+        }
+        public WordDocuments()
+        {
+            this.documents = new List<WordDocument>();
+        }
+
+        /// <summary>
+        /// An empty path gives a blank document. Any other path is treated as a template, and the
+        /// file itself is left untouched.
+        /// </summary>
+        public WordDocument Add(string templatePathname = "")
+        {
+            return new WordDocument(templatePathname, true);
+        }
+
+        public WordDocument Open(string documentFilename)
+        {
+            return new WordDocument(documentFilename, false);
+        }
+
+        [ComVisible(false)]
+        public WordDocument FromStream(MemoryStream docStream)
+        { 
+            return new WordDocument(docStream);
+        }
+
+        /// <summary>
+        /// Each Save throws ArgumentException on an empty PathName, which stops the loop at that
+        /// document.
+        /// </summary>
+        public void SaveAll()
+        {
+            foreach (WordDocument d in this.documents)
+            {
+                d.Save();
+            }
+        }
+
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        protected virtual void Dispose(bool disposing)
+        {
+            if (this.documents == null) { return; }
+            foreach (var d in this.documents)
+            {
+                d.Dispose();
+            }
+            // Nulling the list makes a repeated Dispose return early at the check above.
+            this.documents = null;
+        }
+    }
+}
