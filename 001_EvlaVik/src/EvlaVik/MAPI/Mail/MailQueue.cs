@@ -54,7 +54,7 @@ namespace EvlaVik.MAPI.Mail
 				bool flag = !mailMessage.Envelope.HasRecipients();
 				if (flag)
 				{
-					MAPIHandler.Logger.Warn("No recipients specified for {subject}", messageTag: mailMessage.Envelope.Subject);
+					MAPIHandler.Logger.Warn("No recipients specified for {subject}", parameter: mailMessage.Envelope.Subject);
 					MAPIHandler.Responses.Add(new Response
 					{
 						ResponseCode = MAPIHandler.ResponseCode.NoRecipientGiven.ToString(),
@@ -68,13 +68,13 @@ namespace EvlaVik.MAPI.Mail
 					if (flag2)
 					{
 						string str = string.Join(";", mailMessage.Envelope.Recipients);
-						MAPIHandler.Logger.Trace("Subject line not specified for {messageTag}", messageTag: str);
+						MAPIHandler.Logger.Trace("Subject line not specified for {messageTag}", parameter: str);
 					}
 					MAPIHandler.Logger.Debug("Create new Outbox item");
 					// MailItem is overwritten for every message, so AddAttachment and
 					// EmbedAttachments must run before the next item is created.
 					MailItem = OutboxFolderItems.Add(Type: null);
-					mailMessage.Envelope.Populate(item: MailItem);
+					mailMessage.Envelope.Populate(mailItem: MailItem);
 					MailItem.Body.Value = mailMessage.Body.BodyText;
 					bool flag3 = mailMessage.Attachments != null;
 					if (flag3)
