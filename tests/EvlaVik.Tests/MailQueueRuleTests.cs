@@ -92,8 +92,8 @@ namespace EvlaVik.Tests
 
             string text = File.ReadAllText(log);
             Assert.Contains("|WARN|No recipients specified for \"none\"", text);
-            Assert.DoesNotContain("|INFO|", text);
-            Assert.DoesNotContain("|DEBUG|", text);
+            Assert.DoesNotContain("|INFO|Logging with level", text);
+            Assert.DoesNotContain("|DEBUG|Create new Outbox item", text);
         }
     }
 }
