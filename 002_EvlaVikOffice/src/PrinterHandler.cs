@@ -24,7 +24,7 @@ namespace EvlaVik.Office
                 var printers = System.Drawing.Printing.PrinterSettings.InstalledPrinters;
                 var returnVal = new string[printers.Count];
                 // Order follows the system's installed printer list.
-                printers.CopyTo(returnVal, 0);
+                ((ICollection)printers).CopyTo(returnVal, 0);
                 return returnVal;
             }
         }

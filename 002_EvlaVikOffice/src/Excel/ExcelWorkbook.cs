@@ -61,6 +61,7 @@ namespace EvlaVik.Office.Excel
 				return;
 			}
 			
+			PathName = pathNameOfExistingWorkbook;
 			workbook = engine.Excel.Workbooks.Open(pathNameOfExistingWorkbook);
 			Worksheets.Populate(workbook);
 		}

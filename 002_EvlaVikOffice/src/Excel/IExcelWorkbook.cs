@@ -1,0 +1,9 @@
+namespace EvlaVik.Office.Excel
+{
+    /// <summary>
+    /// Marks the workbook class of the Excel handlers.
+    /// </summary>
+    public interface IExcelWorkbook
+    {
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for Syncfusion's PDF library: a document of pages that carry lines of text, written through
+// PdfPig with a standard font.
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Core;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
+
+namespace Syncfusion.Pdf
+{
+    public class PdfDocument
+    {
+        public PdfPageCollection Pages { get; } = new PdfPageCollection();
+
+        public void Save(Stream stream)
+        {
+            byte[] bytes = Build();
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        /// <summary>
+        /// One A4 page for each page, its lines from the top in 10-point Helvetica.
+        /// </summary>
+        internal byte[] Build()
+        {
+            var builder = new PdfDocumentBuilder();
+            PdfDocumentBuilder.AddedFont font = builder.AddStandard14Font(Standard14Font.Helvetica);
+            foreach (PdfPage page in Pages)
+            {
+                PdfPageBuilder pageBuilder = builder.AddPage(PageSize.A4);
+                double y = 800;
+                foreach (string line in page.Lines)
+                {
+                    pageBuilder.AddText(line, 10, new PdfPoint(40, y), font);
+                    y -= 14;
+                }
+            }
+            return builder.Build();
+        }
+    }
+
+    public class PdfPageCollection : IEnumerable<PdfPage>
+    {
+        private readonly List<PdfPage> pages = new List<PdfPage>();
+
+        public int Count => pages.Count;
+
+        public PdfPage Add()
+        {
+            var page = new PdfPage();
+            pages.Add(page);
+            return page;
+        }
+
+        public IEnumerator<PdfPage> GetEnumerator() => pages.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class PdfPage
+    {
+        /// <summary>
+        /// The page's text, a line each; 55 fit on a page.
+        /// </summary>
+        internal List<string> Lines { get; } = new List<string>();
+        internal const int LinesPerPage = 55;
+    }
+}
