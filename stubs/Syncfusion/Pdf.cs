@@ -20,6 +20,22 @@ namespace Syncfusion.Pdf
             stream.Write(bytes, 0, bytes.Length);
         }
 
+        public void Save(string fileName)
+        {
+            File.WriteAllBytes(fileName, Build());
+        }
+
+        /// <summary>
+        /// Closing completely drops the pages.
+        /// </summary>
+        public void Close(bool completely)
+        {
+            if (completely)
+            {
+                Pages.Clear();
+            }
+        }
+
         /// <summary>
         /// One A4 page for each page, its lines from the top in 10-point Helvetica.
         /// </summary>
@@ -47,6 +63,8 @@ namespace Syncfusion.Pdf
 
         public int Count => pages.Count;
 
+        internal void Clear() => pages.Clear();
+
         public PdfPage Add()
         {
             var page = new PdfPage();
@@ -65,5 +83,40 @@ namespace Syncfusion.Pdf
         /// </summary>
         internal List<string> Lines { get; } = new List<string>();
         internal const int LinesPerPage = 55;
+    }
+}
+
+namespace Syncfusion.Pdf.Parsing
+{
+    /// <summary>
+    /// A PDF read from its bytes through PdfPig.
+    /// </summary>
+    public class PdfLoadedDocument
+    {
+        private byte[] file;
+
+        public PdfLoadedDocument(byte[] file)
+        {
+            using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(file))
+            {
+                PageCount = document.NumberOfPages;
+            }
+            this.file = file;
+        }
+
+        public int PageCount { get; }
+
+        public void Save(string fileName)
+        {
+            File.WriteAllBytes(fileName, file);
+        }
+
+        public void Close(bool completely)
+        {
+            if (completely)
+            {
+                file = null;
+            }
+        }
     }
 }

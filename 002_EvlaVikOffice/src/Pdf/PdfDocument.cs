@@ -9,6 +9,7 @@ namespace EvlaVik.Office.Pdf
     [ClassInterface(ComInterface.AutoDual), ComVisible(false)]
     public class PdfDocument : IPdfDocument, IOfficeDocument<PdfDocument>
     {
+        private readonly Syncfusion.Pdf.PdfDocument pdfDocument;
 
         /// <summary>
         /// 
@@ -20,8 +21,8 @@ namespace EvlaVik.Office.Pdf
         /// </summary>
         public PdfDocument(Syncfusion.Pdf.PdfDocument pdfDocument)
         {
-            // Only PdfPages holds the Syncfusion document; this wrapper keeps no reference of its
-            // own.
+            // The wrapper keeps the Syncfusion document for SaveAs and Close; PdfPages holds it too.
+            this.pdfDocument = pdfDocument;
             PdfPages = new PdfPages(pdfDocument);
             // Pages are read at construction, so PdfPages is filled before first use.
             PdfPages.Populate();
@@ -39,6 +40,7 @@ namespace EvlaVik.Office.Pdf
         /// </summary>
         public void SaveAs(string pathName)
         {
+            pdfDocument.Save(pathName);
         }
 
         /// <summary>
@@ -46,6 +48,7 @@ namespace EvlaVik.Office.Pdf
         /// </summary>
         public void Close()
         {
+            pdfDocument.Close(true);
         }
 
         /// <summary>

@@ -11,12 +11,12 @@ namespace EvlaVik.Office.Pdf
 	[ClassInterface(ClassInterfaceType.AutoDual)]
 	public class PdfPages : ArrayList
 	{
-		private readonly PdfDocument pdfDocument;
+		private readonly Syncfusion.Pdf.PdfDocument pdfDocument;
 		
 		/// <summary>
 		/// Constructor takes the pdf document object.
 		/// </summary>
-		public PdfPages(PdfDocument pdfDocument)
+		public PdfPages(Syncfusion.Pdf.PdfDocument pdfDocument)
 		{
 			// The document is kept so that Populate can build one entry per page of this same
 			// document.

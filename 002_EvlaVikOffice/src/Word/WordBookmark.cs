@@ -11,7 +11,7 @@ namespace EvlaVik.Office.Word
     [ClassInterface(ComInterface.AutoDual), ComVisible(true)]
     public class WordBookmark
     {
-        private readonly WordDocument wordDocument;
+        private readonly Syncfusion.DocIO.DLS.WordDocument wordDocument;
         private string key;
         private IWParagraph OwnerParagraph { get; set; }
         private readonly BookmarksNavigator navigator;
@@ -21,7 +21,7 @@ namespace EvlaVik.Office.Word
         /// </summary>
         /// <param name="wordDocument"></param>
         /// <param name="bookmarkName"></param>
-        public WordBookmark(WordDocument wordDocument, string bookmarkName)
+        public WordBookmark(Syncfusion.DocIO.DLS.WordDocument wordDocument, string bookmarkName)
         {
             this.wordDocument = wordDocument;
             key = bookmarkName;

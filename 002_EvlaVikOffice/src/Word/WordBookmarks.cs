@@ -10,13 +10,13 @@ namespace EvlaVik.Office.Word
     [ClassInterface(ComInterface.AutoDual), ComVisible(true)]
     public class WordBookmarks
     {
-        private readonly WordDocument wordDocument;
+        private readonly Syncfusion.DocIO.DLS.WordDocument wordDocument;
 
         /// <summary>
         /// 
         /// </summary>
         /// <param name="wordDocument"></param>
-        public WordBookmarks(WordDocument wordDocument)
+        public WordBookmarks(Syncfusion.DocIO.DLS.WordDocument wordDocument)
         {
             this.wordDocument = wordDocument;
         }

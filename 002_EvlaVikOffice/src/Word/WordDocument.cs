@@ -2,7 +2,7 @@ using Syncfusion.DocIO.DLS;
 using Syncfusion.DocIO;
 using Syncfusion.DocToPDFConverter;
 using Syncfusion.Pdf;
-using Syncfusion.PdfViewer.Windows;
+using Syncfusion.Windows.Forms.PdfViewer;
 using Syncfusion.Pdf.Parsing;
 using System;
 using System.IO;

@@ -28,18 +28,27 @@ namespace EvlaVik.Office.Word
         /// </summary>
         public WordDocument Add(string templatePathname = "")
         {
-            return new WordDocument(templatePathname, true);
+            return Track(new WordDocument(templatePathname, true));
         }
 
         public WordDocument Open(string documentFilename)
         {
-            return new WordDocument(documentFilename, false);
+            return Track(new WordDocument(documentFilename, false));
         }
 
         [ComVisible(false)]
         public WordDocument FromStream(MemoryStream docStream)
         { 
-            return new WordDocument(docStream);
+            return Track(new WordDocument(docStream));
+        }
+
+        /// <summary>
+        /// Keeps the document in this collection, for Count, SaveAll and Dispose.
+        /// </summary>
+        private WordDocument Track(WordDocument document)
+        {
+            this.documents.Add(document);
+            return document;
         }
 
         /// <summary>

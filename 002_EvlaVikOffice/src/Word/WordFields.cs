@@ -13,13 +13,13 @@ namespace EvlaVik.Office.Word
     [ClassInterface(ComInterface.AutoDual), ComVisible(true)]
     public class WordFields : ArrayList
     {
-        private readonly WordDocument wordDocument;
+        private readonly Syncfusion.DocIO.DLS.WordDocument wordDocument;
 
         /// <summary>
         /// 
         /// </summary>
         /// <param name="wordDocument"></param>
-        public WordFields(WordDocument wordDocument)
+        public WordFields(Syncfusion.DocIO.DLS.WordDocument wordDocument)
         {
             this.wordDocument = wordDocument;
         }

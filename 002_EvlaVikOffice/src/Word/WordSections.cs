@@ -11,13 +11,13 @@ namespace EvlaVik.Office.Word
     [ClassInterface(ComInterface.AutoDual), ComVisible(true)]
     public class WordSections : ArrayList
     {
-        private readonly WordDocument wordDocument;
+        private readonly Syncfusion.DocIO.DLS.WordDocument wordDocument;
 
         /// <summary>
         /// 
         /// </summary>
         /// <param name="wordDocument"></param>
-        public WordSections(WordDocument wordDocument)
+        public WordSections(Syncfusion.DocIO.DLS.WordDocument wordDocument)
         {
             this.wordDocument = wordDocument;
         }

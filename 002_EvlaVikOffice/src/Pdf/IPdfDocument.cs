@@ -1,0 +1,9 @@
+namespace EvlaVik.Office.Pdf
+{
+    /// <summary>
+    /// Marks the PDF document class.
+    /// </summary>
+    public interface IPdfDocument
+    {
+    }
+}

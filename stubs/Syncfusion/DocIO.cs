@@ -1,0 +1,542 @@
+// Stand-in for Syncfusion's DocIO library: Word documents, their sections, paragraphs, text ranges,
+// headers, bookmarks, legacy form fields and protection, handing on to NPOI's XWPF.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NPOI.OpenXmlFormats.Wordprocessing;
+using NPOI.XWPF.UserModel;
+
+namespace Syncfusion.DocIO
+{
+    /// <summary>
+    /// Numbered as EvlaVik's SaveFileFormats, which is cast to it.
+    /// </summary>
+    public enum FormatType
+    {
+        Doc = 0, Dot = 1, Docx = 2, StrictDocx = 3, Word2007 = 4, Word2010 = 5, Word2013 = 6, Word2007Dotx = 7, Word2010Dotx = 8,
+        Word2013Dotx = 9, Dotx = 10, Word2007Docm = 11, Word2010Docm = 12, Word2013Docm = 13, Docm = 14, Word2007Dotm = 15,
+        Word2010Dotm = 16, Word2013Dotm = 17, Dotm = 18, WordML = 19, Rtf = 20, Txt = 21, Epub = 23, XML = 24, Automatic = 25,
+        Html = 26, Odt = 27
+    }
+
+    /// <summary>
+    /// Numbered as EvlaVik's ProtectionTypes, which is cast to it.
+    /// </summary>
+    public enum ProtectionType { NoProtection = -1, AllowOnlyRevisions = 0, AllowOnlyComments = 1, AllowOnlyFormFields = 2, AllowOnlyReading = 3 }
+}
+
+namespace Syncfusion.DocIO.DLS
+{
+    using Syncfusion.DocIO;
+
+    /// <summary>
+    /// A Word document over an XWPF document; its body is its one section.
+    /// </summary>
+    public class WordDocument : IDisposable
+    {
+        private readonly Dictionary<XWPFParagraph, WParagraph> paragraphs = new Dictionary<XWPFParagraph, WParagraph>();
+
+        public WordDocument()
+        {
+            Document = new XWPFDocument();
+        }
+
+        public WordDocument(string fileName)
+        {
+            Open(fileName);
+        }
+
+        internal XWPFDocument Document { get; private set; }
+        public IEnumerable<WSection> Sections => new[] { new WSection(this) };
+        public BookmarkCollection Bookmarks => new BookmarkCollection(this);
+        public DocumentProperties Properties => new DocumentProperties(this);
+
+        /// <summary>
+        /// One wrapper a paragraph, so that wrappers of the same paragraph are the same object.
+        /// </summary>
+        internal WParagraph Wrap(XWPFParagraph paragraph)
+        {
+            if (!paragraphs.TryGetValue(paragraph, out WParagraph wrapped))
+            {
+                paragraphs[paragraph] = wrapped = new WParagraph(paragraph);
+            }
+            return wrapped;
+        }
+
+        public void Open(string fileName)
+        {
+            using (FileStream stream = File.OpenRead(fileName))
+            {
+                Open(stream, FormatType.Docx);
+            }
+        }
+
+        public void Open(Stream stream, FormatType formatType)
+        {
+            paragraphs.Clear();
+            Document = new XWPFDocument(stream);
+        }
+
+        public WordDocument Clone()
+        {
+            var clone = new WordDocument();
+            using (var stream = new MemoryStream())
+            {
+                Document.Write(stream);
+                clone.Open(new MemoryStream(stream.ToArray()), FormatType.Docx);
+            }
+            return clone;
+        }
+
+        public void EnsureMinimal()
+        {
+            if (Document.Paragraphs.Count == 0)
+            {
+                Document.CreateParagraph();
+            }
+        }
+
+        public void Save(string fileName)
+        {
+            string extension = Path.GetExtension(fileName).ToLowerInvariant();
+            if (extension != ".txt" && extension != ".docx" && extension != ".docm" && extension != ".dotx" && extension != ".dotm")
+            {
+                throw new NotSupportedException(extension + " documents can't be written");
+            }
+            Save(fileName, extension == ".txt" ? FormatType.Txt : FormatType.Docx);
+        }
+
+        /// <summary>
+        /// Writes the Word 2007 and later formats and plain text; the others can't be written here.
+        /// </summary>
+        public void Save(string fileName, FormatType formatType)
+        {
+            if (formatType == FormatType.Txt)
+            {
+                File.WriteAllLines(fileName, Document.Paragraphs.Select(p => p.Text));
+                return;
+            }
+            if (formatType < FormatType.Docx || formatType > FormatType.Dotm)
+            {
+                throw new NotSupportedException(formatType + " documents can't be written");
+            }
+            using (FileStream stream = File.Create(fileName))
+            {
+                Document.Write(stream);
+            }
+        }
+
+        public ProtectionType ProtectionType
+        {
+            get => Document.IsEnforcedReadonlyProtection() ? ProtectionType.AllowOnlyReading
+                : Document.IsEnforcedFillingFormsProtection() ? ProtectionType.AllowOnlyFormFields
+                : Document.IsEnforcedCommentsProtection() ? ProtectionType.AllowOnlyComments
+                : Document.IsEnforcedTrackedChangesProtection() ? ProtectionType.AllowOnlyRevisions
+                : ProtectionType.NoProtection;
+            set => Protect(value);
+        }
+
+        public void Protect(ProtectionType type)
+        {
+            Protect(type, null);
+        }
+
+        /// <summary>
+        /// Enforces the protection, with the password's SHA-512 hash when one is given.
+        /// </summary>
+        public void Protect(ProtectionType type, string password)
+        {
+            Document.RemoveProtectionEnforcement();
+            var hash = NPOI.POIFS.Crypt.HashAlgorithm.sha512;
+            switch (type)
+            {
+                case ProtectionType.AllowOnlyReading: if (password == null) Document.EnforceReadonlyProtection(); else Document.EnforceReadonlyProtection(password, hash); break;
+                case ProtectionType.AllowOnlyFormFields: if (password == null) Document.EnforceFillingFormsProtection(); else Document.EnforceFillingFormsProtection(password, hash); break;
+                case ProtectionType.AllowOnlyComments: if (password == null) Document.EnforceCommentsProtection(); else Document.EnforceCommentsProtection(password, hash); break;
+                case ProtectionType.AllowOnlyRevisions: if (password == null) Document.EnforceTrackedChangesProtection(); else Document.EnforceTrackedChangesProtection(password, hash); break;
+            }
+        }
+
+        public void Close()
+        {
+            Document.Close();
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+    }
+
+    public class DocumentProperties
+    {
+        private readonly CT_Settings settings;
+
+        internal DocumentProperties(WordDocument document)
+        {
+            XWPFSettings part = document.Document.GetRelations().OfType<XWPFSettings>().First();
+            settings = (CT_Settings)typeof(XWPFSettings).GetField("ctSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(part);
+        }
+
+        /// <summary>
+        /// Shading of form fields: the settings' doNotShadeFormData turned around.
+        /// </summary>
+        public bool FormFieldShading
+        {
+            get => settings.doNotShadeFormData == null || settings.doNotShadeFormData.val == false;
+            set => settings.doNotShadeFormData = value ? null : new CT_OnOff { val = true };
+        }
+    }
+
+    public interface IWSection
+    {
+        IEnumerable<IWParagraph> Paragraphs { get; }
+        HeadersFooters HeadersFooters { get; }
+        IWParagraph AddParagraph();
+    }
+
+    public class WSection : IWSection
+    {
+        private readonly WordDocument document;
+
+        internal WSection(WordDocument document)
+        {
+            this.document = document;
+        }
+
+        public WTextBody Body => new WTextBody(document, document.Document);
+        public IEnumerable<IWParagraph> Paragraphs => Body.Paragraphs;
+        public IWParagraph AddParagraph() => Body.AddParagraph();
+
+        /// <summary>
+        /// The body and the default header.
+        /// </summary>
+        public IEnumerable<WTextBody> ChildEntities => new[] { Body, HeadersFooters.Header };
+
+        public HeadersFooters HeadersFooters => new HeadersFooters(document);
+    }
+
+    public class HeadersFooters
+    {
+        private readonly WordDocument document;
+
+        internal HeadersFooters(WordDocument document)
+        {
+            this.document = document;
+        }
+
+        /// <summary>
+        /// The default header, made when the document has none.
+        /// </summary>
+        public HeaderFooter Header
+        {
+            get
+            {
+                var policy = document.Document.GetHeaderFooterPolicy() ?? document.Document.CreateHeaderFooterPolicy();
+                return new HeaderFooter(document, policy.GetDefaultHeader() ?? policy.CreateHeader(NPOI.XWPF.Model.XWPFHeaderFooterPolicy.DEFAULT));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The paragraphs of a document body or a header.
+    /// </summary>
+    public class WTextBody
+    {
+        private readonly WordDocument document;
+        private readonly IBody body;
+
+        internal WTextBody(WordDocument document, IBody body)
+        {
+            this.document = document;
+            this.body = body;
+        }
+
+        internal IEnumerable<WParagraph> Paragraphs => body.Paragraphs.Select(document.Wrap).ToList();
+        public WParagraph LastParagraph => Paragraphs.LastOrDefault();
+
+        public IWParagraph AddParagraph()
+            => document.Wrap(body is XWPFDocument whole ? whole.CreateParagraph() : ((XWPFHeaderFooter)body).CreateParagraph());
+
+        public void EnsureMinimum()
+        {
+            if (body.Paragraphs.Count == 0)
+            {
+                AddParagraph();
+            }
+        }
+
+        /// <summary>
+        /// The legacy form fields: each starts at a field-begin run that carries form-field data.
+        /// </summary>
+        public IEnumerable<WFormField> FormFields
+            => body.Paragraphs.SelectMany(p => p.Runs.Where(r => WFormField.Begin(r)?.ffData != null)
+                .Select(r => WFormField.Begin(r).ffData.ItemsElementName.Contains(FFDataItemsType.textInput) ? new WTextFormField(p, r) : new WFormField(p, r))).ToList();
+    }
+
+    public class HeaderFooter : WTextBody
+    {
+        internal HeaderFooter(WordDocument document, XWPFHeaderFooter header) : base(document, header)
+        {
+        }
+    }
+
+    public interface IWParagraph
+    {
+        string Text { get; }
+        IWTextRange AppendText(string text);
+        void AppendBreak(BreakType breakType);
+    }
+
+    public class WParagraph : IWParagraph
+    {
+        internal WParagraph(XWPFParagraph paragraph)
+        {
+            Paragraph = paragraph;
+        }
+
+        internal XWPFParagraph Paragraph { get; }
+        public string Text => Paragraph.Text;
+
+        public IWTextRange AppendText(string text)
+        {
+            XWPFRun run = Paragraph.CreateRun();
+            run.SetText(text);
+            return new WTextRange(run);
+        }
+
+        public void AppendBreak(BreakType breakType)
+        {
+            Paragraph.CreateRun().AddBreak();
+        }
+    }
+
+    public enum BreakType { LineBreak }
+
+    public class ParagraphItem
+    {
+        public WParagraph OwnerParagraph { get; internal set; }
+    }
+
+    public interface IWTextRange
+    {
+        string Text { get; set; }
+        WCharacterFormat CharacterFormat { get; }
+    }
+
+    public class WTextRange : ParagraphItem, IWTextRange
+    {
+        internal WTextRange(XWPFRun run)
+        {
+            Run = run;
+        }
+
+        internal XWPFRun Run { get; }
+        public virtual string Text { get => Run.Text; set => Run.SetText(value, 0); }
+        public WCharacterFormat CharacterFormat => new WCharacterFormat(Run);
+    }
+
+    public class WCharacterFormat
+    {
+        private readonly XWPFRun run;
+
+        internal WCharacterFormat(XWPFRun run)
+        {
+            this.run = run;
+        }
+
+        public bool Bold { get => run.IsBold; set => run.IsBold = value; }
+        public bool Italic { get => run.IsItalic; set => run.IsItalic = value; }
+
+        /// <summary>
+        /// In points; 11, the default of new documents, when the run sets none.
+        /// </summary>
+        public float FontSize { get => run.FontSize > 0 ? (float)run.FontSize : 11; set => run.FontSize = value; }
+
+        /// <summary>
+        /// Calibri, the default of new documents, when the run sets none.
+        /// </summary>
+        public string FontName { get => run.FontFamily ?? "Calibri"; set => run.FontFamily = value; }
+        public Font Font => new Font(FontName, FontSize);
+    }
+
+    /// <summary>
+    /// A legacy form field: its begin run holds the field data, its result lies between the separate and
+    /// end runs.
+    /// </summary>
+    public class WFormField : WTextRange
+    {
+        private readonly XWPFParagraph paragraph;
+
+        internal WFormField(XWPFParagraph paragraph, XWPFRun begin) : base(begin)
+        {
+            this.paragraph = paragraph;
+        }
+
+        internal static CT_FldChar Begin(XWPFRun run)
+            => run.GetCTR().Items.OfType<CT_FldChar>().FirstOrDefault(f => f.fldCharType == ST_FldCharType.begin);
+
+        internal CT_FFData Data => Begin(Run).ffData;
+
+        internal object DataItem(FFDataItemsType type)
+        {
+            int index = Array.IndexOf(Data.ItemsElementName, type);
+            return index < 0 ? null : Data.Items[index];
+        }
+
+        private List<XWPFRun> ResultRuns
+        {
+            get
+            {
+                List<XWPFRun> runs = paragraph.Runs.SkipWhile(r => r != Run).ToList();
+                return runs.SkipWhile(r => !r.GetCTR().Items.OfType<CT_FldChar>().Any(f => f.fldCharType == ST_FldCharType.separate)).Skip(1)
+                    .TakeWhile(r => !r.GetCTR().Items.OfType<CT_FldChar>().Any(f => f.fldCharType == ST_FldCharType.end)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Null when the field data has no name.
+        /// </summary>
+        public string Name
+        {
+            get => (DataItem(FFDataItemsType.name) as CT_FFName)?.val;
+            set
+            {
+                if (DataItem(FFDataItemsType.name) is CT_FFName name)
+                {
+                    name.val = value;
+                    return;
+                }
+                Data.Items = Data.Items.Concat(new object[] { new CT_FFName { val = value } }).ToArray();
+                Data.ItemsElementName = Data.ItemsElementName.Concat(new[] { FFDataItemsType.name }).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The field's result text.
+        /// </summary>
+        public string FieldValue => string.Concat(ResultRuns.Select(r => r.Text));
+
+        public override string Text
+        {
+            get => FieldValue;
+            set
+            {
+                List<XWPFRun> runs = ResultRuns;
+                runs.First().SetText(value, 0);
+                foreach (XWPFRun run in runs.Skip(1))
+                {
+                    paragraph.RemoveRun(paragraph.Runs.IndexOf(run));
+                }
+            }
+        }
+    }
+
+    public class WTextFormField : WFormField
+    {
+        internal WTextFormField(XWPFParagraph paragraph, XWPFRun begin) : base(paragraph, begin)
+        {
+        }
+
+        private CT_FFTextInput TextInput => (CT_FFTextInput)DataItem(FFDataItemsType.textInput);
+        public string DefaultText => TextInput.@default?.val;
+
+        /// <summary>
+        /// 0 for no limit.
+        /// </summary>
+        public int MaximumLength
+        {
+            get => TextInput.maxLength == null ? 0 : int.Parse(TextInput.maxLength.val);
+            set => TextInput.maxLength = new CT_DecimalNumber { val = value.ToString() };
+        }
+    }
+
+    public class Bookmark
+    {
+        internal CT_Bookmark Start { get; set; }
+        internal CT_MarkupRange End { get; set; }
+        public string Name => Start.name;
+        public ParagraphItem BookmarkStart { get; } = new ParagraphItem();
+        public ParagraphItem BookmarkEnd { get; } = new ParagraphItem();
+    }
+
+    /// <summary>
+    /// The bookmarks of the document body, found where they start and end.
+    /// </summary>
+    public class BookmarkCollection
+    {
+        private readonly List<Bookmark> bookmarks = new List<Bookmark>();
+
+        internal BookmarkCollection(WordDocument document)
+        {
+            foreach (XWPFParagraph paragraph in document.Document.Paragraphs)
+            {
+                foreach (CT_Bookmark start in paragraph.GetCTP().GetBookmarkStartList())
+                {
+                    var bookmark = new Bookmark { Start = start };
+                    bookmark.BookmarkStart.OwnerParagraph = document.Wrap(paragraph);
+                    bookmarks.Add(bookmark);
+                }
+                foreach (CT_MarkupRange end in paragraph.GetCTP().GetBookmarkEndList())
+                {
+                    Bookmark bookmark = bookmarks.FirstOrDefault(b => b.Start.id == end.id);
+                    if (bookmark != null)
+                    {
+                        bookmark.End = end;
+                        bookmark.BookmarkEnd.OwnerParagraph = document.Wrap(paragraph);
+                    }
+                }
+            }
+        }
+
+        public int Count => bookmarks.Count;
+        public Bookmark this[string name] => FindByName(name);
+        public Bookmark FindByName(string name) => bookmarks.FirstOrDefault(b => b.Name == name);
+    }
+
+    public class BookmarksNavigator
+    {
+        private readonly WordDocument document;
+        private Bookmark current;
+
+        public BookmarksNavigator(WordDocument document)
+        {
+            this.document = document;
+        }
+
+        public void MoveToBookmark(string name)
+        {
+            current = document.Bookmarks.FindByName(name) ?? throw new ArgumentException("No bookmark named '" + name + "'");
+        }
+
+        /// <summary>
+        /// Removes the runs between the bookmark's start and end, across paragraphs.
+        /// </summary>
+        public void DeleteBookmarkContent(bool saveFormatting)
+        {
+            bool inside = false;
+            foreach (XWPFParagraph paragraph in document.Document.Paragraphs)
+            {
+                foreach (object item in paragraph.GetCTP().Items.Cast<object>().ToList())
+                {
+                    if (item is CT_Bookmark start && start.id == current.Start.id)
+                    {
+                        inside = true;
+                    }
+                    else if (item == current.End)
+                    {
+                        return;
+                    }
+                    else if (inside && item is CT_R run)
+                    {
+                        paragraph.RemoveRun(paragraph.Runs.ToList().FindIndex(r => r.GetCTR() == run));
+                    }
+                }
+            }
+        }
+    }
+}
