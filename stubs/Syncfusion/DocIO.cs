@@ -328,7 +328,7 @@ namespace Syncfusion.DocIO.DLS
         WCharacterFormat CharacterFormat { get; }
     }
 
-    public class WTextRange : ParagraphItem, IWTextRange
+    public class WTextRange : IWTextRange
     {
         internal WTextRange(XWPFRun run)
         {

@@ -3,9 +3,7 @@ namespace Syncfusion.Licensing
 {
     public enum Platform
     {
-        ASPNET,
-        WindowsForms,
-        FileFormats
+        ASPNET
     }
 
     public static class SyncfusionLicenseProvider

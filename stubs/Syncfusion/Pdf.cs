@@ -97,14 +97,11 @@ namespace Syncfusion.Pdf.Parsing
 
         public PdfLoadedDocument(byte[] file)
         {
-            using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(file))
+            using (UglyToad.PdfPig.PdfDocument.Open(file))
             {
-                PageCount = document.NumberOfPages;
             }
             this.file = file;
         }
-
-        public int PageCount { get; }
 
         public void Save(string fileName)
         {

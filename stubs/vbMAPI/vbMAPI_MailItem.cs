@@ -102,8 +102,6 @@ public class vbMAPI_Recipients : IEnumerable
 		this.session = session;
 	}
 
-	public int Count => Items.Count;
-
 	public vbMAPI_Recipient Add(string Name, EnumRecipientType Type = EnumRecipientType.Recipient_TO)
 	{
 		var recipient = new vbMAPI_Recipient(this, Name, Type);
@@ -173,8 +171,6 @@ public class vbMAPI_Attachments
 {
 	private const int FileNotFoundResult = -2147212790;
 	internal readonly List<vbMAPI_Attachment> Items = new List<vbMAPI_Attachment>();
-
-	public int Count => Items.Count;
 
 	public vbMAPI_Attachment Add(string Source, EnumAttachmentMethod Type = EnumAttachmentMethod.AttachmentMethod_ByValue, int Position = -1, string DisplayName = "")
 	{
