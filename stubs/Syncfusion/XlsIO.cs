@@ -318,6 +318,8 @@ namespace Syncfusion.XlsIO
                 range = range.Range(2, 1, range.RowCount(), range.ColumnCount());
             }
             int firstColumn = range.RangeAddress.FirstAddress.ColumnNumber;
+            // ClosedXML hands back the same range for the same address, with the sort columns of an earlier sort.
+            range.SortColumns.Clear();
             foreach (KeyValuePair<int, OrderBy> field in SortFields.Fields)
             {
                 if (field.Value != OrderBy.Ascending && field.Value != OrderBy.Descending)

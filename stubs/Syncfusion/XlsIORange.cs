@@ -97,7 +97,27 @@ namespace Syncfusion.XlsIO
         }
 
         public string Text { get => Cell.GetFormattedString(); set => Cells.Value = value; }
-        public string Formula { get => Cell.HasFormula ? "=" + Cell.FormulaA1 : Value; set => Cells.FormulaA1 = value.TrimStart('='); }
+        /// <summary>
+        /// A formula that does not parse is refused with ArgumentException: stored in a cell, it would stop
+        /// every later calculation of the workbook.
+        /// </summary>
+        public string Formula
+        {
+            get => Cell.HasFormula ? "=" + Cell.FormulaA1 : Value;
+            set
+            {
+                try
+                {
+                    ClosedXML.Parser.FormulaConverter.ToR1C1(value.TrimStart('='), 1, 1);
+                }
+                catch (ClosedXML.Parser.ParsingException e)
+                {
+                    throw new ArgumentException(e.Message, e);
+                }
+                Cells.FormulaA1 = value.TrimStart('=');
+            }
+        }
+
         public string CalculatedValue => CalcEngine.Text(Cell.Value);
         public bool HasFormula => Cell.HasFormula;
         public bool HasExternalFormula => Cell.HasFormula && Cell.FormulaA1.Contains("[");
@@ -183,10 +203,11 @@ namespace Syncfusion.XlsIO
         }
 
         /// <summary>
-        /// The colour as it shows, with a theme colour taken from the workbook's theme.
+        /// The colour as it shows, with a theme colour taken from the workbook's theme; plain ARGB, with no
+        /// colour name, so that it reads back as hex.
         /// </summary>
         internal Color ToColor(XLColor color)
-            => color.ColorType == XLColorType.Theme ? Sheet.Workbook.Theme.ResolveThemeColor(color.ThemeColor).Color : color.Color;
+            => Color.FromArgb((color.ColorType == XLColorType.Theme ? Sheet.Workbook.Theme.ResolveThemeColor(color.ThemeColor).Color : color.Color).ToArgb());
 
         /// <summary>
         /// A style read from the first cell and written to the whole range.

@@ -123,6 +123,7 @@ namespace EvlaVik.Office.Tests
             Cell(sheet, "A4").ClearRowShading();
             Assert.Equal(ExcelRange.LineStyles.Thick, header.GetBorderStyle(ExcelRange.Borders.EdgeLeft));
             Assert.Equal(0x0000FF, header.TextColorRgb);
+            Assert.Equal("#FFFF00", header.Color);
             string path = Path.Combine(folder, "format.xlsx");
             workbook.SaveAs(path);
 
@@ -175,6 +176,10 @@ namespace EvlaVik.Office.Tests
             {
                 Assert.Equal(new[] { "Name", "Dan", "Bob", "Cid", "Ann" }, saved.Worksheet("Sheet1").Column(1).CellsUsed().Select(c => c.GetString()));
             }
+            ExcelRange again = sheet.Range.SetContext("A1:C5");
+            again.AddSortColumn("C", ExcelRange.SortOrder.Ascending);
+            again.Sort(true);
+            Assert.Equal(new[] { "Bob", "Ann", "Dan", "Cid" }, new[] { "A2", "A3", "A4", "A5" }.Select(key => Cell(sheet, key).Value));
         }
 
         [Fact]
@@ -227,6 +232,8 @@ namespace EvlaVik.Office.Tests
             Assert.Equal(1, workbook.Worksheets.Count);
             Assert.Equal("5", sheet.Evaluate("=A1+1"));
             Assert.False(sheet.HasEvaluateError());
+            Assert.Throws<ArgumentException>(() => workbook.Evaluate("=SUM(1,"));
+            Assert.Equal("2", workbook.Evaluate("=1+1"));
         }
 
         [Fact]
