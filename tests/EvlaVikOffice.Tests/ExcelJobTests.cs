@@ -169,17 +169,17 @@ namespace EvlaVik.Office.Tests
             table.AddSortColumn("B", ExcelRange.SortOrder.Ascending);
             table.AddSortColumn("C", ExcelRange.SortOrder.Descending);
             table.Sort(true);
+            Assert.Equal(new[] { "Dan", "Bob", "Cid", "Ann" }, new[] { "A2", "A3", "A4", "A5" }.Select(key => Cell(sheet, key).Value));
+            ExcelRange again = sheet.Range.SetContext("A1:C5");
+            again.AddSortColumn("C", ExcelRange.SortOrder.Ascending);
+            again.Sort(true);
             string path = Path.Combine(folder, "sorted.xlsx");
             workbook.SaveAs(path);
 
             using (var saved = new XLWorkbook(path))
             {
-                Assert.Equal(new[] { "Name", "Dan", "Bob", "Cid", "Ann" }, saved.Worksheet("Sheet1").Column(1).CellsUsed().Select(c => c.GetString()));
+                Assert.Equal(new[] { "Name", "Bob", "Ann", "Dan", "Cid" }, saved.Worksheet("Sheet1").Column(1).CellsUsed().Select(c => c.GetString()));
             }
-            ExcelRange again = sheet.Range.SetContext("A1:C5");
-            again.AddSortColumn("C", ExcelRange.SortOrder.Ascending);
-            again.Sort(true);
-            Assert.Equal(new[] { "Bob", "Ann", "Dan", "Cid" }, new[] { "A2", "A3", "A4", "A5" }.Select(key => Cell(sheet, key).Value));
         }
 
         [Fact]
