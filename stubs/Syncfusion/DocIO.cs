@@ -107,11 +107,13 @@ namespace Syncfusion.DocIO.DLS
             {
                 throw new NotSupportedException(extension + " documents can't be written");
             }
-            Save(fileName, extension == ".txt" ? FormatType.Txt : FormatType.Docx);
+            Save(fileName, extension == ".txt" ? FormatType.Txt : extension == ".docm" ? FormatType.Docm
+                : extension == ".dotx" ? FormatType.Dotx : extension == ".dotm" ? FormatType.Dotm : FormatType.Docx);
         }
 
         /// <summary>
-        /// Writes the Word 2007 and later formats and plain text; the others can't be written here.
+        /// Writes the Word 2007 and later formats and plain text; the others can't be written here. The main
+        /// part gets the content type of the format: document, template or macro-enabled.
         /// </summary>
         public void Save(string fileName, FormatType formatType)
         {
@@ -124,6 +126,19 @@ namespace Syncfusion.DocIO.DLS
             {
                 throw new NotSupportedException(formatType + " documents can't be written");
             }
+            // NPOI reads a text form field with no maximum length as one with an empty maxLength, which would be
+            // written with an empty value.
+            foreach (CT_FFTextInput input in new IBody[] { Document }.Concat(Document.HeaderList).Concat(Document.FooterList).SelectMany(WTextBody.AllParagraphs)
+                .SelectMany(p => p.Runs).Select(r => WFormField.Begin(r)?.ffData).Where(d => d != null).SelectMany(d => d.Items.OfType<CT_FFTextInput>()))
+            {
+                if (string.IsNullOrEmpty(input.maxLength?.val))
+                {
+                    input.maxLength = null;
+                }
+            }
+            Document.GetPackagePart().ContentType = (formatType >= FormatType.Word2007Dotm ? XWPFRelation.MACRO_TEMPLATE_DOCUMENT
+                : formatType >= FormatType.Word2007Docm ? XWPFRelation.MACRO_DOCUMENT
+                : formatType >= FormatType.Word2007Dotx ? XWPFRelation.TEMPLATE : XWPFRelation.DOCUMENT).ContentType;
             using (FileStream stream = File.Create(fileName))
             {
                 Document.Write(stream);
@@ -146,10 +161,12 @@ namespace Syncfusion.DocIO.DLS
         }
 
         /// <summary>
-        /// Enforces the protection, with the password's SHA-512 hash when one is given.
+        /// Enforces the protection, with the password's SHA-512 hash when one is given; the protection
+        /// settings start afresh, so that no earlier password stays.
         /// </summary>
         public void Protect(ProtectionType type, string password)
         {
+            new DocumentProperties(this).Settings.documentProtection = null;
             Document.RemoveProtectionEnforcement();
             var hash = NPOI.POIFS.Crypt.HashAlgorithm.sha512;
             switch (type)
@@ -174,12 +191,12 @@ namespace Syncfusion.DocIO.DLS
 
     public class DocumentProperties
     {
-        private readonly CT_Settings settings;
+        internal readonly CT_Settings Settings;
 
         internal DocumentProperties(WordDocument document)
         {
             XWPFSettings part = document.Document.GetRelations().OfType<XWPFSettings>().First();
-            settings = (CT_Settings)typeof(XWPFSettings).GetField("ctSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(part);
+            Settings = (CT_Settings)typeof(XWPFSettings).GetField("ctSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(part);
         }
 
         /// <summary>
@@ -187,8 +204,8 @@ namespace Syncfusion.DocIO.DLS
         /// </summary>
         public bool FormFieldShading
         {
-            get => settings.doNotShadeFormData == null || settings.doNotShadeFormData.val == false;
-            set => settings.doNotShadeFormData = value ? null : new CT_OnOff { val = true };
+            get => Settings.doNotShadeFormData == null || Settings.doNotShadeFormData.val == false;
+            set => Settings.doNotShadeFormData = value ? null : new CT_OnOff { val = true };
         }
     }
 
@@ -257,6 +274,14 @@ namespace Syncfusion.DocIO.DLS
         }
 
         internal IEnumerable<WParagraph> Paragraphs => body.Paragraphs.Select(document.Wrap).ToList();
+
+        /// <summary>
+        /// The body's paragraphs with those in the cells of its tables, in document order.
+        /// </summary>
+        internal static IEnumerable<XWPFParagraph> AllParagraphs(IBody body)
+            => body.BodyElements.SelectMany(element => element is XWPFTable table ? table.Rows.SelectMany(row => row.GetTableCells()).SelectMany(AllParagraphs)
+                : element is XWPFParagraph paragraph ? new[] { paragraph } : Enumerable.Empty<XWPFParagraph>());
+
         public WParagraph LastParagraph => Paragraphs.LastOrDefault();
 
         public IWParagraph AddParagraph()
@@ -274,7 +299,7 @@ namespace Syncfusion.DocIO.DLS
         /// The legacy form fields: each starts at a field-begin run that carries form-field data.
         /// </summary>
         public IEnumerable<WFormField> FormFields
-            => body.Paragraphs.SelectMany(p => p.Runs.Where(r => WFormField.Begin(r)?.ffData != null)
+            => AllParagraphs(body).SelectMany(p => p.Runs.Where(r => WFormField.Begin(r)?.ffData != null)
                 .Select(r => WFormField.Begin(r).ffData.ItemsElementName.Contains(FFDataItemsType.textInput) ? new WTextFormField(p, r) : new WFormField(p, r))).ToList();
     }
 
@@ -311,7 +336,7 @@ namespace Syncfusion.DocIO.DLS
 
         public void AppendBreak(BreakType breakType)
         {
-            Paragraph.CreateRun().AddBreak();
+            Paragraph.CreateRun().AddBreak(NPOI.XWPF.UserModel.BreakType.TEXTWRAPPING);
         }
     }
 
@@ -388,13 +413,17 @@ namespace Syncfusion.DocIO.DLS
             return index < 0 ? null : Data.Items[index];
         }
 
+        /// <summary>
+        /// The runs between the separate and the field's own end; none for a field with no result, as a
+        /// check box.
+        /// </summary>
         private List<XWPFRun> ResultRuns
         {
             get
             {
-                List<XWPFRun> runs = paragraph.Runs.SkipWhile(r => r != Run).ToList();
-                return runs.SkipWhile(r => !r.GetCTR().Items.OfType<CT_FldChar>().Any(f => f.fldCharType == ST_FldCharType.separate)).Skip(1)
+                List<XWPFRun> runs = paragraph.Runs.SkipWhile(r => r != Run)
                     .TakeWhile(r => !r.GetCTR().Items.OfType<CT_FldChar>().Any(f => f.fldCharType == ST_FldCharType.end)).ToList();
+                return runs.SkipWhile(r => !r.GetCTR().Items.OfType<CT_FldChar>().Any(f => f.fldCharType == ST_FldCharType.separate)).Skip(1).ToList();
             }
         }
 
@@ -427,6 +456,10 @@ namespace Syncfusion.DocIO.DLS
             set
             {
                 List<XWPFRun> runs = ResultRuns;
+                if (runs.Count == 0)
+                {
+                    return;
+                }
                 runs.First().SetText(value, 0);
                 foreach (XWPFRun run in runs.Skip(1))
                 {
@@ -446,11 +479,11 @@ namespace Syncfusion.DocIO.DLS
         public string DefaultText => TextInput.@default?.val;
 
         /// <summary>
-        /// 0 for no limit.
+        /// 0 for no limit, where NPOI hands back an empty maxLength.
         /// </summary>
         public int MaximumLength
         {
-            get => TextInput.maxLength == null ? 0 : int.Parse(TextInput.maxLength.val);
+            get => string.IsNullOrEmpty(TextInput.maxLength?.val) ? 0 : int.Parse(TextInput.maxLength.val);
             set => TextInput.maxLength = new CT_DecimalNumber { val = value.ToString() };
         }
     }
@@ -473,7 +506,7 @@ namespace Syncfusion.DocIO.DLS
 
         internal BookmarkCollection(WordDocument document)
         {
-            foreach (XWPFParagraph paragraph in document.Document.Paragraphs)
+            foreach (XWPFParagraph paragraph in WTextBody.AllParagraphs(document.Document))
             {
                 foreach (CT_Bookmark start in paragraph.GetCTP().GetBookmarkStartList())
                 {
@@ -519,7 +552,7 @@ namespace Syncfusion.DocIO.DLS
         public void DeleteBookmarkContent(bool saveFormatting)
         {
             bool inside = false;
-            foreach (XWPFParagraph paragraph in document.Document.Paragraphs)
+            foreach (XWPFParagraph paragraph in WTextBody.AllParagraphs(document.Document))
             {
                 foreach (object item in paragraph.GetCTP().Items.Cast<object>().ToList())
                 {

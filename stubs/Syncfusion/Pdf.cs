@@ -46,6 +46,11 @@ namespace Syncfusion.Pdf
             foreach (PdfPage page in Pages)
             {
                 PdfPageBuilder pageBuilder = builder.AddPage(PageSize.A4);
+                if (page.Lines.Count == 0)
+                {
+                    // PdfPig compresses an empty content stream into a broken one; an empty page gets a colour reset.
+                    pageBuilder.ResetColor();
+                }
                 double y = 800;
                 foreach (string line in page.Lines)
                 {

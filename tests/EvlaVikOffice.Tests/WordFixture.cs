@@ -30,8 +30,16 @@ namespace EvlaVik.Office.Tests
             XWPFParagraph form = document.CreateParagraph();
             FormField(form, "FORMTEXT", "Bergen", new CT_FFName { val = "City" }, FFDataItemsType.name,
                 new CT_FFTextInput { @default = new CT_String { val = "Oslo" }, maxLength = new CT_DecimalNumber { val = "20" } }, FFDataItemsType.textInput);
-            FormField(form, "FORMTEXT", "unnamed", new CT_FFTextInput(), FFDataItemsType.textInput);
-            FormField(form, "FORMCHECKBOX", "", new CT_FFName { val = "Agree" }, FFDataItemsType.name, new CT_FFCheckBox(), FFDataItemsType.checkBox);
+            FormField(form, "FORMTEXT", "unnamed", new CT_FFTextInput { maxLength = null }, FFDataItemsType.textInput);
+            FormField(form, "FORMCHECKBOX", null, new CT_FFName { val = "Agree" }, FFDataItemsType.name, new CT_FFCheckBox(), FFDataItemsType.checkBox);
+            FormField(form, "FORMTEXT", "5003", new CT_FFName { val = "Zip" }, FFDataItemsType.name, new CT_FFTextInput { maxLength = null }, FFDataItemsType.textInput);
+
+            XWPFTable table = document.CreateTable(1, 2);
+            XWPFParagraph marked = table.GetRow(0).GetCell(0).Paragraphs[0];
+            marked.GetCTP().AddNewBookmarkStart().Set("InTable", "3");
+            marked.CreateRun().SetText("in a cell");
+            marked.GetCTP().AddNewBookmarkEnd().id = "3";
+            FormField(table.GetRow(0).GetCell(1).Paragraphs[0], "FORMTEXT", "Bodo", new CT_FFName { val = "TableField" }, FFDataItemsType.name, new CT_FFTextInput(), FFDataItemsType.textInput);
 
             string path = Path.Combine(folder, "fixture.docx");
             using (FileStream stream = File.Create(path))
@@ -48,7 +56,8 @@ namespace EvlaVik.Office.Tests
         }
 
         /// <summary>
-        /// Begin (with the field data), instruction, separate, result, end.
+        /// Begin (with the field data), instruction, separate, result, end; a null result, as a check box
+        /// has, leaves out the separate and the result.
         /// </summary>
         private static void FormField(XWPFParagraph paragraph, string instruction, string result, params object[] data)
         {
@@ -61,8 +70,11 @@ namespace EvlaVik.Office.Tests
             begin.fldCharType = ST_FldCharType.begin;
             begin.ffData = ffData;
             paragraph.CreateRun().GetCTR().AddNewInstrText().Value = " " + instruction + " ";
-            paragraph.CreateRun().GetCTR().AddNewFldChar().fldCharType = ST_FldCharType.separate;
-            paragraph.CreateRun().SetText(result);
+            if (result != null)
+            {
+                paragraph.CreateRun().GetCTR().AddNewFldChar().fldCharType = ST_FldCharType.separate;
+                paragraph.CreateRun().SetText(result);
+            }
             paragraph.CreateRun().GetCTR().AddNewFldChar().fldCharType = ST_FldCharType.end;
         }
     }

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using EvlaVik.Office.Word;
+using NPOI.OpenXmlFormats.Wordprocessing;
 using NPOI.XWPF.UserModel;
 using Xunit;
 
@@ -72,14 +74,17 @@ namespace EvlaVik.Office.Tests
             Assert.Equal("Arial", run.FontFamily);
             Assert.Equal(16, run.FontSize);
             Assert.Equal("Head\nline", saved.GetHeaderFooterPolicy().GetDefaultHeader().Text.TrimEnd('\n'));
+            Assert.Equal(new[] { "textWrapping", "textWrapping" }, saved.Paragraphs.Concat(saved.GetHeaderFooterPolicy().GetDefaultHeader().Paragraphs)
+                .SelectMany(p => p.Runs).SelectMany(r => r.GetCTR().Items.OfType<CT_Br>()).Select(b => b.type.ToString()));
         }
 
         [Fact]
         public void BookmarksAreReadReplacedAndAppended()
         {
             WordDocument document = new WordHandler().Documents.Open(WordFixture.Build(folder));
-            Assert.Equal(2, document.Bookmarks.Count);
+            Assert.Equal(3, document.Bookmarks.Count);
             Assert.True(document.Bookmarks.Exists("Name"));
+            Assert.True(document.Bookmarks.Exists("InTable"));
             Assert.Null(document.Bookmarks.JumpTo("Nobody"));
             WordBookmark name = document.Bookmarks.JumpTo("Name");
             Assert.Equal("Name", name.Name);
@@ -89,16 +94,18 @@ namespace EvlaVik.Office.Tests
             name.AppendText("!").Bold = true;
             Assert.Equal("Dear ,Madam!", name.Text);
             Assert.True(document.Bookmarks.JumpTo("Span").IsIncompatible);
+            document.Bookmarks.JumpTo("InTable").Text = "replaced";
             document.Save();
 
             Assert.Equal("Dear ,Madam!", Read(document.PathName).Paragraphs[0].Text);
+            Assert.Equal("replaced", Read(document.PathName).Tables[0].GetRow(0).GetCell(0).GetText());
         }
 
         [Fact]
         public void FormFieldsAreListedNamedAndFilled()
         {
             WordDocument document = new WordHandler().Documents.Open(WordFixture.Build(folder));
-            Assert.Equal(new[] { "City", "_FormField2", "Agree" }, document.Fields.Cast<WordField>().Select(f => f.Name));
+            Assert.Equal(new[] { "City", "_FormField2", "Agree", "Zip", "TableField" }, document.Fields.Cast<WordField>().Select(f => f.Name));
             WordField city = document.Fields.FindByName("City");
             Assert.Equal("Bergen", city.Text);
             Assert.Equal("Oslo", city.DefaultText);
@@ -107,16 +114,25 @@ namespace EvlaVik.Office.Tests
             WordField agree = document.Fields.FindByName("Agree");
             Assert.Equal(-1, agree.MaxLength);
             Assert.Equal(0, agree.MaxWidth);
+            Assert.Equal(0, agree.TextWidth);
             Assert.Equal("", agree.DefaultText);
+            agree.Text = "X";
+            WordField unnamed = document.Fields.FindByName("_FormField2");
+            Assert.Equal(0, unnamed.MaxLength);
+            Assert.True(unnamed.MaxWidth > 0);
+            Assert.Equal("Bodo", document.Fields.FindByName("TableField").Text);
             Assert.Null(document.Fields.FindByName("city"));
             city.Text = "Trondheim";
             city.MaxLength = 30;
-            document.Fields.FindByName("_FormField2").MaxLength = 0;
             document.Save();
 
+            using (var main = new StreamReader(Read(document.PathName).GetPackagePart().GetInputStream()))
+            {
+                Assert.DoesNotContain("w:val=\"\"", main.ReadToEnd());
+            }
             WordDocument reopened = new WordHandler().Documents.Open(document.PathName);
-            Assert.Equal(new[] { "Trondheim", "unnamed", null }, reopened.Fields.Cast<WordField>().Select(f => f.Text));
-            Assert.Equal(new[] { 30, 0, -1 }, reopened.Fields.Cast<WordField>().Select(f => f.MaxLength));
+            Assert.Equal(new[] { "Trondheim", "unnamed", null, "5003", "Bodo" }, reopened.Fields.Cast<WordField>().Select(f => f.Text));
+            Assert.Equal(new[] { 30, 0, -1, 0, 0 }, reopened.Fields.Cast<WordField>().Select(f => f.MaxLength));
             Assert.Equal("_FormField2", reopened.Fields.Cast<WordField>().ElementAt(1).Name);
         }
 
@@ -140,6 +156,7 @@ namespace EvlaVik.Office.Tests
             document.ProtectionType = WordDocument.ProtectionTypes.AllowOnlyReading;
             document.SaveAs(path);
             Assert.True(Read(path).IsEnforcedReadonlyProtection());
+            Assert.False(Read(path).ValidateProtectionPassword("secret"));
         }
 
         [Fact]
@@ -163,7 +180,9 @@ namespace EvlaVik.Office.Tests
             document.SaveAsFormat(Path.Combine(folder, "report.txt"), WordDocument.SaveFileFormats.Txt);
             Assert.Equal(new[] { "Report body", "Second line" }, File.ReadAllLines(Path.Combine(folder, "report.txt")));
             document.SaveAsFormat(Path.Combine(folder, "report.dotx"), WordDocument.SaveFileFormats.Dotx);
-            Assert.Equal("Report body", Read(Path.Combine(folder, "report.dotx")).Paragraphs[0].Text);
+            XWPFDocument template = Read(Path.Combine(folder, "report.dotx"));
+            Assert.Equal("Report body", template.Paragraphs[0].Text);
+            Assert.Equal(XWPFRelation.TEMPLATE.ContentType, template.GetPackagePart().ContentType);
             var rtf = Assert.Throws<NotSupportedException>(() => document.SaveAsFormat(Path.Combine(folder, "report.rtf"), WordDocument.SaveFileFormats.Rtf));
             Assert.Contains("Rtf", rtf.Message);
         }
@@ -185,6 +204,9 @@ namespace EvlaVik.Office.Tests
             {
                 Assert.Equal(4, read.NumberOfPages);
             }
+            var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + path + "\" \"" + path + ".txt\"") { UseShellExecute = false, RedirectStandardError = true });
+            Assert.Equal("", pdftotext.StandardError.ReadToEnd());
+            pdftotext.WaitForExit();
         }
     }
 }
