@@ -24,5 +24,5 @@ public enum EnumAddressbookOpenFlags
     /// Causes AddressBook object always to use the network.<br/>
     /// If you use this option, accessing an AddressBook object is more efficient. By default, starting with Microsoft Outlook 2000, AddressBook marks changes to AddressBook objects, temporarily saves changes in memory, and then updates the server. Setting this flag causes all such changes to go to the network immediately.
     /// </summary>
-    AddressBook_MAPI_NO_CACHE = 0x00000000,
+    AddressBook_MAPI_NO_CACHE = 0x00000200,
 }

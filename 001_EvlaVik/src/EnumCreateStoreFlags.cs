@@ -91,5 +91,5 @@ public enum EnumCreateStoreFlags
     /// <summary>
     /// This flag can be used by advanced administrators to transfer between mailboxes in different forests.
     /// </summary>
-    CreateStoreFlags_XFOREST_MOVE = 0
+    CreateStoreFlags_XFOREST_MOVE = 2097152
 }

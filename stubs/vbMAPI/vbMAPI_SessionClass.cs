@@ -28,7 +28,7 @@ public class vbMAPI_SessionClass : vbMAPI_Session
 		{
 			throw new COMException("No profile named '" + ProfileName + "'", LogonFailedResult);
 		}
-		stores = new vbMAPI_StoresClass(this, profile.Accounts.Select(a => a.Store).Distinct());
+		stores = new vbMAPI_StoresClass(this, profile.Accounts.Select(a => a.Store).Append(profile.Store).Where(s => s != null).Distinct());
 		foreach (vbMAPI_Account account in profile.Accounts)
 		{
 			account.DeliveryStore = stores.Item(account.Store);
@@ -39,7 +39,7 @@ public class vbMAPI_SessionClass : vbMAPI_Session
 	public vbMAPI_Accounts Accounts => new vbMAPI_Accounts(profile.Accounts);
 	public string ProfileName => profile.Name;
 	public vbMAPI_Folder GetDefaultFolder(EnumDefaultFolderType DefaultFolder) => stores.DefaultStore.GetDefaultFolder(DefaultFolder);
-	public vbMAPI_AddressEntry CurrentUser => new vbMAPI_AddressEntry { Name = Accounts.DefaultMailAccount.Name, SmtpAddress = Accounts.DefaultMailAccount.SmtpAddress };
+	public vbMAPI_AddressEntry CurrentUser => new vbMAPI_AddressEntry { Name = Accounts.DefaultMailAccount?.Name ?? string.Empty, SmtpAddress = Accounts.DefaultMailAccount?.SmtpAddress ?? string.Empty };
 	public vbMAPI_AddressBook AddressBook => new vbMAPI_AddressBook(profile.AddressBook);
 
 	/// <summary>
@@ -73,6 +73,11 @@ public class vbMAPI_Profile
 {
 	public string Name { get; set; }
 	public bool Default { get; set; }
+
+	/// <summary>
+	/// The profile's own data file, a store that no account names; optional.
+	/// </summary>
+	public string Store { get; set; }
 	public List<vbMAPI_Account> Accounts { get; set; } = new List<vbMAPI_Account>();
 	public List<vbMAPI_AddressEntry> AddressBook { get; set; } = new List<vbMAPI_AddressEntry>();
 }

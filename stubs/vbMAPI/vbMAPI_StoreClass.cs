@@ -59,7 +59,7 @@ public class vbMAPI_StoresClass : vbMAPI_Stores
 	}
 
 	public int Count => stores.Count;
-	public vbMAPI_Store DefaultStore => Session.Accounts.DefaultMailAccount.DeliveryStore ?? stores[0];
+	public vbMAPI_Store DefaultStore => Session.Accounts.DefaultMailAccount?.DeliveryStore ?? stores[0];
 	public vbMAPI_Session Session { get; set; }
 
 	public vbMAPI_Store Item(object IndexOrName, int OpenFlags = 0)

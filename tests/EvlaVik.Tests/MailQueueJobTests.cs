@@ -58,6 +58,13 @@ namespace EvlaVik.Tests
                 { ""Envelope"": { ""Recipients"": [""Bob Jones""], ""Subject"": ""Archived"" }, ""Body"": { ""BodyText"": ""x"" } } ] }");
             Assert.Equal("Archive", (string)MailQueueProgram.Response(responses, "SendingProfile")["Message"]);
             Assert.Equal("Archived", (string)program.Items("Archive", "Outbox").Single()["Subject"]);
+
+            JArray profiles = JArray.Parse(File.ReadAllText(Path.Combine(program.Folder, "profiles.json")));
+            profiles.Add(JObject.Parse(@"{ ""Name"": ""Local"", ""Store"": ""Personal Folders"", ""AddressBook"": [ { ""Name"": ""Bob Jones"", ""SmtpAddress"": ""bob.jones@example.com"" } ] }"));
+            program.Write("profiles.json", profiles.ToString());
+            program.RunQueue(@"{ ""Profile"": ""Local"", ""Messages"": [
+                { ""Envelope"": { ""Recipients"": [""Bob Jones""], ""Subject"": ""No account"" }, ""Body"": { ""BodyText"": ""x"" } } ] }");
+            Assert.Equal("No account", (string)program.Items("Personal Folders", "Outbox").Single()["Subject"]);
         }
 
         [Fact]
@@ -94,6 +101,12 @@ namespace EvlaVik.Tests
                     },
                     new JObject
                     {
+                        ["Envelope"] = JObject.Parse(@"{ ""Cc"": [""Bob Jones""] }"),
+                        ["Body"] = new JObject { ["BodyText"] = "b" },
+                        ["Attachments"] = new JArray(Path.Combine(program.Folder, "lost.pdf"))
+                    },
+                    new JObject
+                    {
                         ["Envelope"] = JObject.Parse(@"{ ""Recipients"": [""Bob Jones""], ""Subject"": ""Inline only"" }"),
                         ["Body"] = new JObject { ["BodyText"] = "b", ["HtmlBodyText"] = "<img src=\"cid:" + logo + "\">" },
                         ["Attachments"] = new JArray("cid:" + logo)
@@ -102,7 +115,9 @@ namespace EvlaVik.Tests
             JArray responses = program.RunQueue(queue);
 
             Assert.Contains("missing.pdf", (string)MailQueueProgram.Response(responses, "AttachmentNotFound")["ErrorMessage"]);
+            Assert.Equal(": ", (string)responses.Last(r => (string)r["ResponseCode"] == "AttachmentNotFound")["Tag"]);
             var items = program.Items(DefaultStore, "Outbox");
+            Assert.Equal(3, items.Count);
             JObject withReport = items.Single(i => (string)i["Subject"] == "Report");
             Assert.Equal(new[] { "report.txt", "logo.png" }, withReport["Attachments"].Select(a => (string)a["FileName"]));
             JToken image = withReport["Attachments"][1];

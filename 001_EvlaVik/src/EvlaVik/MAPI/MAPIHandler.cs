@@ -163,8 +163,8 @@ namespace EvlaVik.MAPI
             if (queue.LogFile != null)
             {
 				Logger.LogLevel = queue.LogLevel.HasValue ? queue.LogLevel.Value : (int)LoggingLevel.Info;
-				// With the default order, a custom file is used for every level except Trace.
-				if (Logger.LogLevel >= (int) LoggingLevel.Debug)
+				// With the default order, a custom file is used for every level.
+				if (Logger.LogLevel >= (int) LoggingLevel.Trace)
                 {
 	                Logger.LogFile = queue.LogFile;
                 }

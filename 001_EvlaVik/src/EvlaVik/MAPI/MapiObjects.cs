@@ -88,33 +88,33 @@ namespace EvlaVik.MAPI
 		        switch (e.HResult)
 				{
 					case UserCancelResult:
-						// These cases read activeProfile.Name directly and throw when no profile
-						// was found.
-						MAPIHandler.Logger.Fatal(e, "User cancelled connecting to {activeProfile}", activeProfile.Name);
+						// With no profile found, logon was left to choose one, and the name below
+						// is empty.
+						MAPIHandler.Logger.Fatal(e, "User cancelled connecting to {activeProfile}", activeProfile?.Name);
 						MAPIHandler.Responses.Add( new Response
 						{
 							ResponseCode = MAPIHandler.ResponseCode.UserCancelled.ToString(),
-							ErrorMessage = "User cancelled connecting to '" + activeProfile.Name + "'"
+							ErrorMessage = "User cancelled connecting to '" + activeProfile?.Name + "'"
 						});
 						
 						return null;
 
                     case LogonFailedResult: 
-		                MAPIHandler.Logger.Fatal(e, "Session logon failed: {activeProfile}", activeProfile.Name);
+		                MAPIHandler.Logger.Fatal(e, "Session logon failed: {activeProfile}", activeProfile?.Name);
                         MAPIHandler.Responses.Add( new Response
                         {
 	                        ResponseCode = MAPIHandler.ResponseCode.SessionLogonFailed.ToString(),
-	                        ErrorMessage = "Session logon failed: '" + activeProfile.Name + "'"
+	                        ErrorMessage = "Session logon failed: '" + activeProfile?.Name + "'"
                         });
                         
 		                return null;
 
                     case StoreAccessDeniedResult: 
-		                MAPIHandler.Logger.Fatal(e, "Store permission denied: {activeProfile}", activeProfile.Name);
+		                MAPIHandler.Logger.Fatal(e, "Store permission denied: {activeProfile}", activeProfile?.Name);
                         MAPIHandler.Responses.Add( new Response
                         {
 	                        ResponseCode = MAPIHandler.ResponseCode.StorePermissionDenied.ToString(),
-	                        ErrorMessage = "Store permission denied: '" + activeProfile.Name + "'"
+	                        ErrorMessage = "Store permission denied: '" + activeProfile?.Name + "'"
                         });
                         
 		                return null;
@@ -154,7 +154,7 @@ namespace EvlaVik.MAPI
 	        
 	        MAPIHandler.Logger.Trace(" Store info: | OpenSession");
 	        // These trace lines read the default store and default account even when tracing is
-	        // off, so a missing default throws here.
+	        // off; a session with no accounts has no default account.
 	        MAPIHandler.Logger.Trace("  Count: {count}", session.Stores.Count.ToString());
 	        MAPIHandler.Logger.Trace("  Default store name: {defaultStore}", session.Stores.DefaultStore.Name);
 	        MAPIHandler.Logger.Trace("  Session info:");
@@ -162,26 +162,26 @@ namespace EvlaVik.MAPI
 	        MAPIHandler.Logger.Trace("    Current user: {currentUser}", session.CurrentUser.Name.ToString());
 	        MAPIHandler.Logger.Trace("    Profile count: {count}", session.Profiles.Count.ToString());
 	        MAPIHandler.Logger.Trace("    Accounts count: {count}", session.Accounts.Count.ToString());
-	        MAPIHandler.Logger.Trace("    Default mail account: {name}", session.Accounts.DefaultMailAccount.Name);
-	        MAPIHandler.Logger.Trace("      Account type: {type}", session.Accounts.DefaultMailAccount.AccountType.ToString());
-	        MAPIHandler.Logger.Trace("      Is Exchange? {isExchange}", session.Accounts.DefaultMailAccount.IsExchange.ToString());
+	        MAPIHandler.Logger.Trace("    Default mail account: {name}", session.Accounts.DefaultMailAccount?.Name);
+	        MAPIHandler.Logger.Trace("      Account type: {type}", session.Accounts.DefaultMailAccount?.AccountType.ToString());
+	        MAPIHandler.Logger.Trace("      Is Exchange? {isExchange}", session.Accounts.DefaultMailAccount?.IsExchange.ToString());
 	        
 	        vbMAPI_Account defaultAccount = session.Accounts.DefaultMailAccount;
 
 	        MAPIHandler.Logger.Debug("Number of accounts: {count} | GetOutboxForSession()", session.Accounts.Count.ToString());
-	        MAPIHandler.Logger.Debug("Default account is {name}", defaultAccount.Name);
+	        MAPIHandler.Logger.Debug("Default account is {name}", defaultAccount?.Name);
 	        MAPIHandler.Logger.Debug("Assigning outbox | GetOutboxForSession()");
 	        
-	        // With one account its default outbox is the session outbox; sendingAccount is
-	        // ignored.
-	        if (session.Accounts.Count == 1)
+	        // With no default account, or one account, the session outbox is used; sendingAccount
+	        // is ignored.
+	        if (defaultAccount == null || session.Accounts.Count == 1)
 	        {
-				//only one account so get default store for session
+				//no default account or only one account so get default store for session
 				MAPIHandler.Logger.Debug("No default account or single account, getting default outbox folder | GetOutboxForSession()");
 				MAPIHandler.Responses.Add( new Response
 				{
 					ResponseCode = MAPIHandler.ResponseCode.SendingAccount.ToString(),
-					Message = defaultAccount.Name
+					Message = defaultAccount?.Name
 				});
 		        
 		        return session.GetDefaultFolder(EnumDefaultFolderType.FolderType_Outbox);

@@ -23,7 +23,7 @@ namespace EvlaVik.MAPI.Mail
         public void Populate(vbMAPI_MailItem mailItem)
         {
 	        MAPIHandler.Logger.Trace("Populate envelope for mail item");
-	        // HasRecipients is true for a non-null Recipients list even when it is empty.
+	        // HasRecipients is false when Recipients, Cc and Bcc are all null or empty.
 	        if (mailItem == null || !HasRecipients())
 	        {
 		        //no mail item or no recipients so nothing to process
@@ -123,7 +123,7 @@ namespace EvlaVik.MAPI.Mail
         public bool HasRecipients()
         {
             // Bcc and Cc being null throws here, despite the initialisers.
-            return Recipients != null || Bcc.Any() || Cc.Any();
+            return Recipients?.Any() == true || Bcc.Any() || Cc.Any();
         }
     }
 }

@@ -46,7 +46,7 @@ namespace EvlaVik.MAPI.Mail
 		            else
 		            {
 			            //record bad attachments but continue; produce a response string for each message missing attachment
-			            string messageAddress = string.Format("{0}: {1}", string.Join(";", Envelope.Recipients), Envelope.Subject);
+			            string messageAddress = string.Format("{0}: {1}", string.Join(";", Envelope.Recipients ?? new List<string>()), Envelope.Subject);
 			            MAPIHandler.Logger.Info("Attachment {attachment} not found", attachment);
 			            MAPIHandler.Responses.Add(new Response
 			            {

@@ -67,7 +67,7 @@ namespace EvlaVik.MAPI.Mail
 					bool flag2 = string.IsNullOrEmpty(value: mailMessage.Envelope.Subject);
 					if (flag2)
 					{
-						string str = string.Join(";", mailMessage.Envelope.Recipients);
+						string str = string.Join(";", mailMessage.Envelope.Recipients ?? new List<string>());
 						MAPIHandler.Logger.Trace("Subject line not specified for {messageTag}", parameter: str);
 					}
 					MAPIHandler.Logger.Debug("Create new Outbox item");
@@ -140,7 +140,7 @@ namespace EvlaVik.MAPI.Mail
 			}
 			catch (COMException ex)
 			{
-				string str = string.Format("{0}: {1}", message.Envelope.Recipients, message.Envelope.Subject);
+				string str = string.Format("{0}: {1}", string.Join(";", message.Envelope.Recipients ?? new List<string>()), message.Envelope.Subject);
 				bool flag = ex.ErrorCode == MailQueue.E_FILE_NOT_FOUND2;
 				if (flag)
 				{
