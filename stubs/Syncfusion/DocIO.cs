@@ -34,7 +34,8 @@ namespace Syncfusion.DocIO.DLS
     using Syncfusion.DocIO;
 
     /// <summary>
-    /// A Word document over an XWPF document; its body is its one section.
+    /// A Word document over an XWPF document; its sections end at the paragraphs that carry section breaks,
+    /// and share the document's header.
     /// </summary>
     public class WordDocument : IDisposable
     {
@@ -51,9 +52,72 @@ namespace Syncfusion.DocIO.DLS
         }
 
         internal XWPFDocument Document { get; private set; }
-        public IEnumerable<WSection> Sections => new[] { new WSection(this) };
+        public IEnumerable<WSection> Sections => SectionElements().Select((elements, index) => new WSection(this, index)).ToList();
         public BookmarkCollection Bookmarks => new BookmarkCollection(this);
         public DocumentProperties Properties => new DocumentProperties(this);
+
+        /// <summary>
+        /// The body elements of each section: a section ends at a paragraph with section properties, and the
+        /// last section's properties are the body's.
+        /// </summary>
+        internal List<List<IBodyElement>> SectionElements()
+        {
+            var sections = new List<List<IBodyElement>> { new List<IBodyElement>() };
+            foreach (IBodyElement element in Document.BodyElements)
+            {
+                sections.Last().Add(element);
+                if (element is XWPFParagraph paragraph && paragraph.GetCTP().pPr?.sectPr != null)
+                {
+                    sections.Add(new List<IBodyElement>());
+                }
+            }
+            return sections;
+        }
+
+        /// <summary>
+        /// A new, empty section after the others: the last section's last paragraph, or a new one, takes the
+        /// body's section properties, and the body gets new ones with the same page size, margins and header.
+        /// </summary>
+        public IWSection AddSection()
+        {
+            CT_Body body = Document.Document.body;
+            CT_SectPr properties = body.sectPr ?? body.AddNewSectPr();
+            XWPFParagraph last = SectionElements().Last().LastOrDefault() as XWPFParagraph ?? Document.CreateParagraph();
+            (last.GetCTP().pPr ?? last.GetCTP().AddNewPPr()).sectPr = properties;
+            body.sectPr = new CT_SectPr
+            {
+                pgSz = properties.pgSz,
+                pgMar = properties.pgMar,
+                headerReference = properties.headerReference.Select(r => new CT_HdrFtrRef { id = r.id, type = r.type }).ToList()
+            };
+            return Sections.Last();
+        }
+
+        /// <summary>
+        /// A new paragraph at the end of a section: the last section's goes at the end of the body; another's
+        /// goes after the section's last paragraph and takes over its section break.
+        /// </summary>
+        internal XWPFParagraph AddParagraph(int section)
+        {
+            List<List<IBodyElement>> sections = SectionElements();
+            if (section == sections.Count - 1)
+            {
+                return Document.CreateParagraph();
+            }
+            var last = (XWPFParagraph)sections[section].Last();
+            var added = new XWPFParagraph(new CT_P(), Document);
+            int at = Document.Document.body.Items.IndexOf(last.GetCTP()) + 1;
+            Document.Document.body.Items.Insert(at, added.GetCTP());
+            Document.Document.body.ItemsElementName.Insert(at, DocumentBodyItemChoiceType.p);
+            // XWPF keeps its own lists of the body's paragraphs and elements, and lets nothing be inserted in them.
+            FieldInfo paragraphs = typeof(XWPFDocument).GetField("paragraphs", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo elements = typeof(XWPFDocument).GetField("bodyElements", BindingFlags.NonPublic | BindingFlags.Instance);
+            ((List<XWPFParagraph>)paragraphs.GetValue(Document)).Insert(Document.Paragraphs.IndexOf(last) + 1, added);
+            ((List<IBodyElement>)elements.GetValue(Document)).Insert(Document.BodyElements.IndexOf(last) + 1, added);
+            added.GetCTP().AddNewPPr().sectPr = last.GetCTP().pPr.sectPr;
+            last.GetCTP().pPr.sectPr = null;
+            return added;
+        }
 
         /// <summary>
         /// One wrapper a paragraph, so that wrappers of the same paragraph are the same object.
@@ -211,6 +275,7 @@ namespace Syncfusion.DocIO.DLS
 
     public interface IWSection
     {
+        WordDocument Document { get; }
         IEnumerable<IWParagraph> Paragraphs { get; }
         HeadersFooters HeadersFooters { get; }
         IWParagraph AddParagraph();
@@ -219,20 +284,23 @@ namespace Syncfusion.DocIO.DLS
     public class WSection : IWSection
     {
         private readonly WordDocument document;
+        private readonly int index;
 
-        internal WSection(WordDocument document)
+        internal WSection(WordDocument document, int index)
         {
             this.document = document;
+            this.index = index;
         }
 
-        public WTextBody Body => new WTextBody(document, document.Document);
+        public WordDocument Document => document;
+        public WTextBody Body => new WTextBody(document, document.Document, index);
         public IEnumerable<IWParagraph> Paragraphs => Body.Paragraphs;
         public IWParagraph AddParagraph() => Body.AddParagraph();
 
         /// <summary>
-        /// The body and the default header.
+        /// The body and the default header, which the sections share and the first one holds.
         /// </summary>
-        public IEnumerable<WTextBody> ChildEntities => new[] { Body, HeadersFooters.Header };
+        public IEnumerable<WTextBody> ChildEntities => index == 0 ? new[] { Body, HeadersFooters.Header } : new[] { Body };
 
         public HeadersFooters HeadersFooters => new HeadersFooters(document);
     }
@@ -260,36 +328,42 @@ namespace Syncfusion.DocIO.DLS
     }
 
     /// <summary>
-    /// The paragraphs of a document body or a header.
+    /// The paragraphs of a section of the document body, or of a header.
     /// </summary>
     public class WTextBody
     {
         private readonly WordDocument document;
         private readonly IBody body;
+        private readonly int section;
 
-        internal WTextBody(WordDocument document, IBody body)
+        internal WTextBody(WordDocument document, IBody body, int section = -1)
         {
             this.document = document;
             this.body = body;
+            this.section = section;
         }
 
-        internal IEnumerable<WParagraph> Paragraphs => body.Paragraphs.Select(document.Wrap).ToList();
+        private IEnumerable<IBodyElement> Elements => body is XWPFDocument ? document.SectionElements()[section] : body.BodyElements;
+
+        internal IEnumerable<WParagraph> Paragraphs => Elements.OfType<XWPFParagraph>().Select(document.Wrap).ToList();
 
         /// <summary>
         /// The body's paragraphs with those in the cells of its tables, in document order.
         /// </summary>
-        internal static IEnumerable<XWPFParagraph> AllParagraphs(IBody body)
-            => body.BodyElements.SelectMany(element => element is XWPFTable table ? table.Rows.SelectMany(row => row.GetTableCells()).SelectMany(AllParagraphs)
+        internal static IEnumerable<XWPFParagraph> AllParagraphs(IBody body) => AllParagraphs(body.BodyElements);
+
+        private static IEnumerable<XWPFParagraph> AllParagraphs(IEnumerable<IBodyElement> elements)
+            => elements.SelectMany(element => element is XWPFTable table ? table.Rows.SelectMany(row => row.GetTableCells()).SelectMany(cell => AllParagraphs(cell))
                 : element is XWPFParagraph paragraph ? new[] { paragraph } : Enumerable.Empty<XWPFParagraph>());
 
         public WParagraph LastParagraph => Paragraphs.LastOrDefault();
 
         public IWParagraph AddParagraph()
-            => document.Wrap(body is XWPFDocument whole ? whole.CreateParagraph() : ((XWPFHeaderFooter)body).CreateParagraph());
+            => document.Wrap(body is XWPFDocument ? document.AddParagraph(section) : ((XWPFHeaderFooter)body).CreateParagraph());
 
         public void EnsureMinimum()
         {
-            if (body.Paragraphs.Count == 0)
+            if (!Paragraphs.Any())
             {
                 AddParagraph();
             }
@@ -299,7 +373,7 @@ namespace Syncfusion.DocIO.DLS
         /// The legacy form fields: each starts at a field-begin run that carries form-field data.
         /// </summary>
         public IEnumerable<WFormField> FormFields
-            => AllParagraphs(body).SelectMany(p => p.Runs.Where(r => WFormField.Begin(r)?.ffData != null)
+            => AllParagraphs(Elements).SelectMany(p => p.Runs.Where(r => WFormField.Begin(r)?.ffData != null)
                 .Select(r => WFormField.Begin(r).ffData.ItemsElementName.Contains(FFDataItemsType.textInput) ? new WTextFormField(p, r) : new WFormField(p, r))).ToList();
     }
 
@@ -544,6 +618,26 @@ namespace Syncfusion.DocIO.DLS
         public void MoveToBookmark(string name)
         {
             current = document.Bookmarks.FindByName(name) ?? throw new ArgumentException("No bookmark named '" + name + "'");
+        }
+
+        /// <summary>
+        /// Inserts a run with the text just before the bookmark's end, inside the bookmark.
+        /// </summary>
+        public IWTextRange InsertText(string text)
+        {
+            XWPFParagraph paragraph = current.BookmarkEnd.OwnerParagraph.Paragraph;
+            ArrayList items = paragraph.GetCTP().Items;
+            List<ParagraphItemsChoiceType> names = paragraph.GetCTP().ItemsElementName;
+            XWPFRun run = paragraph.InsertNewRun(items.Cast<object>().Take(items.IndexOf(current.End)).OfType<CT_R>().Count());
+            // NPOI puts the run just before the next run, which may lie beyond the bookmark's end.
+            int at = items.IndexOf(run.GetCTR());
+            ParagraphItemsChoiceType name = names[at];
+            items.RemoveAt(at);
+            names.RemoveAt(at);
+            names.Insert(items.IndexOf(current.End), name);
+            items.Insert(items.IndexOf(current.End), run.GetCTR());
+            run.SetText(text);
+            return new WTextRange(run);
         }
 
         /// <summary>

@@ -1,12 +1,13 @@
 // Stand-in for Syncfusion's Word-to-PDF renderer, which is not rebuilt: the PDF's pages carry the
 // document's paragraph texts as plain lines; the settings hold what is set.
+using System;
 using System.Linq;
 using Syncfusion.DocIO.DLS;
 using Syncfusion.Pdf;
 
 namespace Syncfusion.DocToPDFConverter
 {
-    public class DocToPDFConverter
+    public class DocToPDFConverter : IDisposable
     {
         public DocToPDFConverterSettings Settings { get; set; } = new DocToPDFConverterSettings();
 
@@ -23,6 +24,13 @@ namespace Syncfusion.DocToPDFConverter
                 page.Lines.Add(line);
             }
             return pdf;
+        }
+
+        /// <summary>
+        /// The stand-in holds nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 

@@ -57,6 +57,16 @@ namespace EvlaVik.Office.Tests
             var notWritten = Assert.Throws<NotSupportedException>(() => streamed.SaveAsFormat(Path.Combine(folder, "book.xls"), ExcelWorkbook.ExcelFileVersions.Excel97To2003));
             Assert.Contains(".xls", notWritten.Message);
 
+            ExcelWorkbook first = handler.Workbooks.Create();
+            first.Worksheets.Create("Only");
+            handler.Workbooks.Create();
+            string firstPath = Path.Combine(folder, "first.xlsx");
+            first.SaveAs(firstPath);
+            using (var saved = new XLWorkbook(firstPath))
+            {
+                Assert.Equal(new[] { "Only" }, saved.Worksheets.Select(s => s.Name));
+            }
+
             var test = new ExcelTest();
             test.CreateComplexObject();
             Assert.Equal(new[] { "Sheet1", "Two", "Three" }, ((ExcelWorkbook)test.Handler.Workbooks[0]).Worksheets.Cast<ExcelWorksheet>().Select(s => s.Name));
@@ -82,6 +92,7 @@ namespace EvlaVik.Office.Tests
             Assert.True(Cell(sheet, "D2").IsMerged);
             Assert.Equal("C1:D2", Cell(sheet, "D2").MergedArea.CurrentRange);
             Assert.Equal(new[] { "C1:D2" }, sheet.MergedRanges);
+            Assert.Equal("A1", Cell(sheet, "A1").MergedArea.CurrentRange);
 
             Cell(sheet, "A1:A3").CopyTo("E1");
             Assert.Equal("=SUM(E1:E2)", Cell(sheet, "E3").Formula);
@@ -91,7 +102,11 @@ namespace EvlaVik.Office.Tests
             Cell(sheet, "E1:E3").Clear();
             Assert.Equal("", Cell(sheet, "E3").Formula);
             Assert.Equal("A5:A8", ((ExcelRange)sheet.Rows("5:8")).CurrentRange);
+            Assert.Equal("A5:A5", ((ExcelRange)sheet.Rows("5")).CurrentRange);
             Assert.Equal("B1", sheet.Column("B").CurrentRange);
+            sheet.ReleaseResources();
+            Assert.Equal("needle", Cell(sheet, "F1").Text);
+            Assert.Equal("2", Cell(sheet, "A1").Value);
         }
 
         [Fact]

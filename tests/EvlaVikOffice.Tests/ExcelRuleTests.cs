@@ -83,7 +83,10 @@ namespace EvlaVik.Office.Tests
             Assert.Equal("#DIV/0!", sheet.Evaluate("=1/0"));
             Assert.True(sheet.HasEvaluateError());
             Assert.Equal("cannot parse", sheet.Evaluate("=SUM(1,"));
-            Assert.False(sheet.HasEvaluateError());
+            Assert.True(sheet.HasEvaluateError());
+            Assert.Equal("", sheet.Evaluate("=\"\""));
+            Assert.True(sheet.HasEvaluateError());
+            Assert.False(sheet.HasEvaluateError(false));
         }
 
         [Fact]

@@ -76,6 +76,15 @@ namespace EvlaVik.Office.Tests
             Assert.Equal("Head\nline", saved.GetHeaderFooterPolicy().GetDefaultHeader().Text.TrimEnd('\n'));
             Assert.Equal(new[] { "textWrapping", "textWrapping" }, saved.Paragraphs.Concat(saved.GetHeaderFooterPolicy().GetDefaultHeader().Paragraphs)
                 .SelectMany(p => p.Runs).SelectMany(r => r.GetCTR().Items.OfType<CT_Br>()).Select(b => b.type.ToString()));
+
+            document.Sections.First.Add().AddParagraph().AppendText("Next section");
+            document.Sections.First.AddParagraph().AppendText("Fourth");
+            Assert.Equal("Title\nafter the break", document.Sections.FirstParagraph.Text);
+            document.SaveAs(path);
+            saved = Read(path);
+            Assert.Equal(new[] { "Title\nafter the break", "Second paragraph", "Third", "Fourth", "Next section" }, saved.Paragraphs.Select(p => p.Text));
+            Assert.Equal(new[] { false, false, false, true, false }, saved.Paragraphs.Select(p => p.GetCTP().pPr?.sectPr != null));
+            Assert.Equal(2, new WordHandler().Documents.Open(path).Sections.Count);
         }
 
         [Fact]
@@ -92,12 +101,12 @@ namespace EvlaVik.Office.Tests
             Assert.False(name.IsIncompatible);
             name.Text = "Madam";
             name.AppendText("!").Bold = true;
-            Assert.Equal("Dear ,Madam!", name.Text);
+            Assert.Equal("Dear Madam!,", name.Text);
             Assert.True(document.Bookmarks.JumpTo("Span").IsIncompatible);
             document.Bookmarks.JumpTo("InTable").Text = "replaced";
             document.Save();
 
-            Assert.Equal("Dear ,Madam!", Read(document.PathName).Paragraphs[0].Text);
+            Assert.Equal("Dear Madam!,", Read(document.PathName).Paragraphs[0].Text);
             Assert.Equal("replaced", Read(document.PathName).Tables[0].GetRow(0).GetCell(0).GetText());
         }
 

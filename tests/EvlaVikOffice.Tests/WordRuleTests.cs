@@ -61,13 +61,13 @@ namespace EvlaVik.Office.Tests
         }
 
         [Fact]
-        public void ReplacingTextAcrossParagraphsDeletesItThenRefuses()
+        public void ReplacingTextAcrossParagraphsIsRefusedAndKeepsIt()
         {
             WordDocument document = new WordHandler().Documents.Open(WordFixture.Build(folder));
             WordBookmark span = document.Bookmarks.JumpTo("Span");
 
             Assert.Throws<NotSupportedException>(() => span.ReplaceText("new"));
-            Assert.Equal("", span.Text);
+            Assert.Equal("Spans two", span.Text);
             Assert.Equal("Dear Sir,", document.Bookmarks.JumpTo("Name").Text);
         }
     }

@@ -310,10 +310,11 @@ namespace EvlaVik.Office.Excel
         protected virtual void Dispose(bool disposing)
         {
             // Only the cache entry for the current key is dropped, and nothing happens when no
-            // entry exists. No finalizer is defined, so this runs only when it is called directly.
+            // entry exists; the cells keep their contents. No finalizer is defined, so this runs
+            // only when it is called directly.
             if (disposing && parentWorksheet.RangeClones.ContainsKey(key))
             {
-                parentWorksheet.RangeClones[key].Value = null;
+                parentWorksheet.RangeClones[key] = null;
                 parentWorksheet.RangeClones.Remove(key);
             }
         }
@@ -433,9 +434,10 @@ namespace EvlaVik.Office.Excel
             get
             {
                 // SetContext sets r's own key and also registers a cached clone for that address.
-                // The method returns r itself, not the cached clone.
+                // The method returns r itself, not the cached clone. A cell outside any merged
+                // range is its own merged area.
                 var r = new ExcelRange(excelEngine, worksheet, parentWorksheet);
-                r.SetContext(worksheet.Range[key].MergeArea?.AddressLocal);
+                r.SetContext(worksheet.Range[key].MergeArea?.AddressLocal ?? key);
                 return r;
             }
         }

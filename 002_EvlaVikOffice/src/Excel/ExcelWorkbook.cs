@@ -199,16 +199,23 @@ namespace EvlaVik.Office.Excel
 			// "#temp_42".
 			string sheetName = new Random().Next(1000).ToString();
 			IWorksheet sheet = workbook.Worksheets.Create("#temp_" + sheetName);
-			IRange range = sheet[1, 1];
-			range.Formula = formulaValue;
-			// Calculation is enabled only for the read of CalculatedValue and disabled again
-			// straight after.
-			sheet.EnableSheetCalculations();
-			string value = range.CalculatedValue;
-			sheet.DisableSheetCalculations();
-			// The temporary sheet is removed so it does not remain in the saved workbook.
-			workbook.Worksheets.Remove(sheet);
-			return value;
+			try
+			{
+				IRange range = sheet[1, 1];
+				range.Formula = formulaValue;
+				// Calculation is enabled only for the read of CalculatedValue and disabled again
+				// straight after.
+				sheet.EnableSheetCalculations();
+				string value = range.CalculatedValue;
+				sheet.DisableSheetCalculations();
+				return value;
+			}
+			finally
+			{
+				// The temporary sheet is removed, also when the formula throws, so it does not
+				// remain in the saved workbook.
+				workbook.Worksheets.Remove(sheet);
+			}
 		}
 
 		/// <summary>
@@ -312,9 +319,9 @@ namespace EvlaVik.Office.Excel
 			PathName = pathName;
 			// The placeholder sheet is dropped only when other sheets exist, so the workbook is
 			// never left with zero sheets.
-			if (workbook.Worksheets.Count > 1 && excelEngine.Excel.Worksheets["_default"] != null)
+			if (workbook.Worksheets.Count > 1 && workbook.Worksheets["_default"] != null)
 			{
-				excelEngine.Excel.Worksheets["_default"].Remove();
+				workbook.Worksheets["_default"].Remove();
 			}
 			
 			try

@@ -21,6 +21,7 @@ namespace EvlaVik.Office.Excel
         private readonly IWorksheet worksheet;
         private readonly ExcelEngine excelEngine;
         private string evaluationResult;
+        private const string CannotParseResult = "cannot parse";
 
         [ComVisible(false)]
         public Dictionary<string, ExcelRange> RangeClones { get; set; } = new Dictionary<string, ExcelRange>();
@@ -103,25 +104,25 @@ namespace EvlaVik.Office.Excel
             catch (ArgumentException)
             {
                 // Parse failures come back as this text instead of throwing to the COM caller.
-                evaluationResult = "cannot parse";
+                evaluationResult = CannotParseResult;
             }
 
             return evaluationResult;
         }
 
         /// <summary>
-        /// An empty result counts as no error when emptyStringIsError is false. Otherwise the
-        /// result is an error only if it is one of the engine's formula error strings. Before any
-        /// evaluation, or with no calc engine, this returns false.
+        /// An empty result is an error only when emptyStringIsError is true. Otherwise the result
+        /// is an error if the formula did not parse or if it is one of the engine's formula error
+        /// strings. Before any evaluation, or with no calc engine, this returns false.
         /// </summary>
         public bool HasEvaluateError(bool emptyStringIsError = true)
         {
-            if (evaluationResult == string.Empty && !emptyStringIsError)
+            if (evaluationResult == string.Empty)
             {
-                return false;
+                return emptyStringIsError;
             }
 
-            return worksheet.CalcEngine?.FormulaErrorStrings.Contains(evaluationResult) == true;
+            return evaluationResult == CannotParseResult || worksheet.CalcEngine?.FormulaErrorStrings.Contains(evaluationResult) == true;
         }
 
         /// <summary>
@@ -212,8 +213,9 @@ namespace EvlaVik.Office.Excel
         public int RowCount { get { return worksheet.UsedRange.Rows.Length; } }
 
         /// <summary>
-        /// A purely numeric "first:last" such as "5:8" becomes "A5:A8". Input with letters is
-        /// passed through unchanged. This also re-points the shared Range.
+        /// A purely numeric "first:last" such as "5:8" becomes "A5:A8", and a single row "5"
+        /// becomes "A5:A5". Input with letters is passed through unchanged. This also re-points
+        /// the shared Range.
         /// </summary>
         public object Rows(string range)
         {
@@ -222,7 +224,7 @@ namespace EvlaVik.Office.Excel
             if (!range.Any(char.IsLetter))
             {
                 var rangeArray = range.Split(':');
-                rangesString = string.Format("A{0}:A{1}", rangeArray[0], rangeArray[1]);
+                rangesString = string.Format("A{0}:A{1}", rangeArray[0], rangeArray[rangeArray.Length - 1]);
             }
 
             return Range.SetContext(rangesString);

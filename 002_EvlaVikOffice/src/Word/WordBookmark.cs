@@ -31,7 +31,7 @@ namespace EvlaVik.Office.Word
             {
                 OwnerParagraph = ((ParagraphItem)bookmark.BookmarkStart).OwnerParagraph;
                 // A start and end in different paragraphs mark the bookmark incompatible, which
-                // makes AppendText throw.
+                // makes AppendText and ReplaceText throw.
                 IsIncompatible = ((ParagraphItem) bookmark.BookmarkStart).OwnerParagraph !=
                                  ((ParagraphItem) bookmark.BookmarkEnd).OwnerParagraph;
                 navigator = new BookmarksNavigator(wordDocument);
@@ -100,8 +100,8 @@ namespace EvlaVik.Office.Word
                 return null;
             }
 
-            // Text is appended at the end of the owner paragraph.
-            return new WordTextRange(OwnerParagraph.AppendText(text));
+            // Text is inserted at the end of the bookmarked content, inside the bookmark.
+            return new WordTextRange(navigator.InsertText(text));
         }
 
         /// <summary>
@@ -110,9 +110,11 @@ namespace EvlaVik.Office.Word
         /// <param name="text"></param>
         public WordTextRange ReplaceText(string text)
         {
-            // Deletion runs before the compatibility check in AppendText, so an incompatible
-            // bookmark loses its content and then throws.
-            navigator?.DeleteBookmarkContent(true);
+            // An incompatible bookmark keeps its content, and AppendText then throws.
+            if (!IsIncompatible)
+            {
+                navigator?.DeleteBookmarkContent(true);
+            }
             return AppendText(text);
         }
     }

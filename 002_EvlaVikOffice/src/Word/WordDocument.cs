@@ -50,7 +50,8 @@ namespace EvlaVik.Office.Word
                 {
                     Syncfusion.DocIO.DLS.WordDocument template = new Syncfusion.DocIO.DLS.WordDocument(pathNameOfExistingDocument);
                     // The template is loaded, cloned and closed, so the template file itself is
-                    // never written by this object.
+                    // never written by this object. The blank document it replaces is closed.
+                    wordDocument.Close();
                     wordDocument = template.Clone();
                     template.Close();
                     // A Save after this compares against the template path, which differs, so it
@@ -223,11 +224,19 @@ namespace EvlaVik.Office.Word
             // the conversion.
             DocToPDFConverter converter = new DocToPDFConverter { Settings = PdfSettings.SettingsObject };
             PdfDocument tp = converter.ConvertToPDF(wordDocument);
+            converter.Dispose();
 
             PdfLoadedDocument loadedDocument = this.PreparePdf(tp);
-            loadedDocument.Save(pathName);
-            // Closes the loaded PDF only after it has been written to disk.
-            loadedDocument.Close(true);
+            tp.Close(true);
+            try
+            {
+                loadedDocument.Save(pathName);
+            }
+            finally
+            {
+                // Closes the loaded PDF after it has been written to disk, or when writing fails.
+                loadedDocument.Close(true);
+            }
         }
         [ComVisible(false)]
         public void Delete()

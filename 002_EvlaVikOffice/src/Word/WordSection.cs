@@ -40,11 +40,9 @@ namespace EvlaVik.Office.Word
         /// </summary>
         public WordSection Add()
         {
-            // No section is created; Paragraphs is replaced with an empty, unpopulated wrapper for
-            // the same section, and this instance is returned.
-            Paragraphs = new WordParagraphs(section);
-            Header = new WordHeader(section);
-            return this;
+            // A new, empty section is added after the document's last one and returned; this
+            // section is left as it was.
+            return new WordSection(section.Document.AddSection());
         }
 
         /// <summary>
