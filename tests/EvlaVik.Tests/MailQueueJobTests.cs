@@ -137,6 +137,9 @@ namespace EvlaVik.Tests
             responses = program.RunQueue("{ \"Messages\": [ ");
             Assert.StartsWith("JSON parse error", (string)MailQueueProgram.Response(responses, "JsonError")["Tag"]);
 
+            responses = program.RunQueue("{ }");
+            Assert.Equal("Outlook", (string)MailQueueProgram.Response(responses, "SendingProfile")["Message"]);
+
             responses = program.RunQueue(@"{ ""Messages"": [ { ""Envelope"": { ""Subject"": ""Nobody"" }, ""Body"": { ""BodyText"": ""x"" } } ] }");
             Assert.Equal("subject:Nobody", (string)MailQueueProgram.Response(responses, "NoRecipientGiven")["Tag"]);
             Assert.Empty(program.Items(DefaultStore, "Outbox"));

@@ -190,8 +190,8 @@ namespace EvlaVik.MAPI
 			Logger.Info("Starting mail queue for {profile} profile", queue.Profile);
 			// A null session from OpenSession yields a null outbox, handled in the else branch.
 			vbMAPI_Folder outboxFolder = MapiObjects.GetOutboxForSession(MapiObjects.OpenSession(queue.Profile), queue.SendingAccount);
-			// Throws if the queue JSON has no Messages array.
-			if (queue.Messages.Count > 0)
+			// A queue JSON with no Messages array has nothing to send.
+			if (queue.Messages?.Count > 0)
 			{
 				if (outboxFolder != null)
 				{
