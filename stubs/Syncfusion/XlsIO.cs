@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion's XlsIO library: the engine, workbooks, worksheets, page setup and sorter that
-// 002_EvlaVikOffice calls, handing on to ClosedXML; EPPlus encrypts a workbook saved with an open password.
+// EvlaVikOffice calls, handing on to ClosedXML; EPPlus encrypts a workbook saved with an open password.
 using System;
 using System.Collections;
 using System.Collections.Generic;
