@@ -32,8 +32,7 @@ namespace EvlaVik.MAPI.Mail
 	        }
 
 	        //Add To recipients - may be null (unlikely)
-	        IEnumerable<string> list = Recipients;
-	        foreach (string recipient in list ?? Enumerable.Empty<string>())
+	        foreach (string recipient in Recipients ?? Enumerable.Empty<string>())
 	        {
 		        MAPIHandler.Logger.Trace("Added TO: recipient {recipient}", recipient);
 		        mailItem.Recipients.Add(recipient, EnumRecipientType.Recipient_TO);

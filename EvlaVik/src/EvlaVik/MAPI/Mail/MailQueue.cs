@@ -16,7 +16,7 @@ namespace EvlaVik.MAPI.Mail
 		/// COM error code that the attachment call raises when the file is missing; any other COM
 		/// error is reported as unknown.
 		/// </summary>
-		private static readonly int E_FILE_NOT_FOUND2 = -2147212790;
+		private static readonly int FileNotFoundResult = -2147212790;
 
 		public List<MailMessage> Outbox { get; set; } = new List<MailMessage>();
 
@@ -51,10 +51,9 @@ namespace EvlaVik.MAPI.Mail
 			{
 				// A message without recipients is skipped entirely and only recorded as a
 				// response; no outbox item is created for it.
-				bool flag = !mailMessage.Envelope.HasRecipients();
-				if (flag)
+				if (!mailMessage.Envelope.HasRecipients())
 				{
-					MAPIHandler.Logger.Warn("No recipients specified for {subject}", parameter: mailMessage.Envelope.Subject);
+					MAPIHandler.Logger.Warn("No recipients specified for {subject}", mailMessage.Envelope.Subject);
 					MAPIHandler.Responses.Add(new Response
 					{
 						ResponseCode = MAPIHandler.ResponseCode.NoRecipientGiven.ToString(),
@@ -64,55 +63,44 @@ namespace EvlaVik.MAPI.Mail
 				}
 				else
 				{
-					bool flag2 = string.IsNullOrEmpty(value: mailMessage.Envelope.Subject);
-					if (flag2)
+					if (string.IsNullOrEmpty(mailMessage.Envelope.Subject))
 					{
-						string str = string.Join(";", mailMessage.Envelope.Recipients ?? new List<string>());
-						MAPIHandler.Logger.Trace("Subject line not specified for {messageTag}", parameter: str);
+						MAPIHandler.Logger.Trace("Subject line not specified for {messageTag}", string.Join(";", mailMessage.Envelope.Recipients ?? new List<string>()));
 					}
 					MAPIHandler.Logger.Debug("Create new Outbox item");
 					// MailItem is overwritten for every message, so AddAttachment and
 					// EmbedAttachments must run before the next item is created.
-					MailItem = OutboxFolderItems.Add(Type: null);
-					mailMessage.Envelope.Populate(mailItem: MailItem);
+					MailItem = OutboxFolderItems.Add(null);
+					mailMessage.Envelope.Populate(MailItem);
 					MailItem.Body.Value = mailMessage.Body.BodyText;
-					bool flag3 = mailMessage.Attachments != null;
-					if (flag3)
+					if (mailMessage.Attachments != null)
 					{
-						bool flag4 = mailMessage.Attachments.Any<string>();
-						if (flag4)
+						if (mailMessage.Attachments.Any())
 						{
-							MAPIHandler.Logger.Debug("Adding {count} attachments | SendMessages()", mailMessage.Attachments.Count<string>().ToString());
+							MAPIHandler.Logger.Debug("Adding {count} attachments | SendMessages()", mailMessage.Attachments.Count().ToString());
 						}
-						foreach (string text in mailMessage.Attachments)
+						foreach (string attachment in mailMessage.Attachments)
 						{
-							AddAttachment(message: mailMessage, attachmentName: text);
+							AddAttachment(mailMessage, attachment);
 						}
 					}
-					bool flag5 = mailMessage.Body.HtmlBodyText != null;
-					if (flag5)
+					if (mailMessage.Body.HtmlBodyText != null)
 					{
 						MAPIHandler.Logger.Trace("HTML body text is set | SendMessages()");
 						// Images must be embedded before HTMLBody is assigned, because embedding
 						// rewrites the cid references in HtmlBodyText.
-						EmbedAttachments(message: mailMessage, embeddedAttachments: mailMessage.EmbeddedImages);
+						EmbedAttachments(mailMessage, mailMessage.EmbeddedImages);
 						MAPIHandler.Logger.Trace("Hide paperclip if no non-embedded attachments");
-						vbMAPI_MailItem mailItem = this.MailItem;
-						IEnumerable<string> attachments = mailMessage.Attachments;
-						bool flag6;
 						// A null attachment list leaves the paperclip shown; only an empty list
 						// hides it.
-						flag6 = (attachments != null) && attachments.Count<string>() == 0;
-						mailItem.HidePaperClip = flag6;
+						MailItem.HidePaperClip = mailMessage.Attachments != null && mailMessage.Attachments.Count() == 0;
 						MailItem.HTMLBody.Value = mailMessage.Body.HtmlBodyText;
 					}
-					MAPIHandler.Logger.Trace("Body format is {format} | SendMessages()", ((MessageBodyFormat)(int)MailItem.Body.BodyFormat).ToString());
-					MAPIHandler.Logger.Trace("Raw body format is {format} | SendMessages()", ((MessageBodyFormat)(int)MailItem.Body.BodySource).ToString());
-					bool? demo = this.Demo;
+					MAPIHandler.Logger.Trace("Body format is {format} | SendMessages()", ((MessageBodyFormat)MailItem.Body.BodyFormat).ToString());
+					MAPIHandler.Logger.Trace("Raw body format is {format} | SendMessages()", ((MessageBodyFormat)MailItem.Body.BodySource).ToString());
 					// Only an explicit Demo of false sends; null or true keeps the message saved
 					// in the outbox.
-					bool flag7 = !(demo.GetValueOrDefault() == false && demo != null);
-					if (flag7)
+					if (Demo != false)
 					{
 						MAPIHandler.Logger.Trace("Saving message in outbox");
 						MailItem.Save();
@@ -140,16 +128,15 @@ namespace EvlaVik.MAPI.Mail
 			}
 			catch (COMException ex)
 			{
-				string str = string.Format("{0}: {1}", string.Join(";", message.Envelope.Recipients ?? new List<string>()), message.Envelope.Subject);
-				bool flag = ex.ErrorCode == MailQueue.E_FILE_NOT_FOUND2;
-				if (flag)
+				string messageAddress = string.Format("{0}: {1}", string.Join(";", message.Envelope.Recipients ?? new List<string>()), message.Envelope.Subject);
+				if (ex.ErrorCode == FileNotFoundResult)
 				{
 					MAPIHandler.Logger.Warn("{attachmentName} file not found", attachmentName);
 					MAPIHandler.Responses.Add(new Response
 					{
 						ResponseCode = MAPIHandler.ResponseCode.AttachmentNotFound.ToString(),
 						ErrorMessage = "Attachment '" + attachmentName + "' file not found",
-						Tag = str
+						Tag = messageAddress
 					});
 				}
 				else
@@ -159,7 +146,7 @@ namespace EvlaVik.MAPI.Mail
 					{
 						ResponseCode = MAPIHandler.ResponseCode.UnknownError.ToString(),
 						ErrorMessage = "Unknown error - File attachment '" + attachmentName + "'",
-						Tag = str
+						Tag = messageAddress
 					});
 				}
 			}
@@ -170,26 +157,23 @@ namespace EvlaVik.MAPI.Mail
 		{
 			// Checks message.EmbeddedImages, not the embeddedAttachments argument, so both must
 			// refer to the same list.
-			bool flag = !message.EmbeddedImages.Any<string>();
-			if (!flag)
+			if (message.EmbeddedImages.Any())
 			{
 				MAPIHandler.Logger.Debug("Embedding {count} images | SendMessages()", message.EmbeddedImages.Count.ToString());
-				foreach (string text in embeddedAttachments)
+				foreach (string embeddedImage in embeddedAttachments)
 				{
-					MAPIHandler.Logger.Trace("Adding embedded attachment {embeddedImage}", text);
-					vbMAPI_Attachment attachment = AddAttachment(message: message, attachmentName: text);
-					bool flag2 = attachment != null;
-					if (flag2)
+					MAPIHandler.Logger.Trace("Adding embedded attachment {embeddedImage}", embeddedImage);
+					vbMAPI_Attachment attachment = AddAttachment(message, embeddedImage);
+					if (attachment != null)
 					{
 						// A new GUID per image keeps content IDs unique even if two images share a
 						// file name.
 						attachment.ContentID = Guid.NewGuid().ToString();
 						MAPIHandler.Logger.Trace("Adding content-id {id}", attachment.ContentID);
-						string htmlBodyText = message.Body.HtmlBodyText;
 						MAPIHandler.Logger.Trace("Replace filename with content-id");
 						// The HTML must reference the image as "cid:" plus the exact attachment
 						// name for the substitution to match.
-						message.Body.HtmlBodyText = htmlBodyText.Replace("cid:" + text, "cid:" + attachment.ContentID);
+						message.Body.HtmlBodyText = message.Body.HtmlBodyText.Replace("cid:" + embeddedImage, "cid:" + attachment.ContentID);
 						attachment.Flags = 4;
 						attachment.Hidden = true;
 					}
