@@ -236,8 +236,7 @@ namespace EvlaVik.Office.Excel
             // With no sort columns queued this returns without creating a sorter, so nothing
             // changes.
             if (SortOptions.Count == 0) return;
-            // IWorksheet derives from ITabSheet, which is where the owning workbook is reached.
-            IDataSort sortRange = (worksheet as ITabSheet).Workbook.CreateDataSorter();
+            IDataSort sortRange = worksheet.Workbook.CreateDataSorter();
             sortRange.Orientation = SortOrientation.TopToBottom;
             // When true, the first row of the range is kept out of the sort.
             sortRange.HasHeader = hasHeader;
@@ -288,12 +287,12 @@ namespace EvlaVik.Office.Excel
                 // MemberwiseClone shares the engine, worksheet and parent references with this
                 // object. It copies the current key, which stays fixed on the clone even after
                 // this object's key changes again.
-                var sel = (ExcelRange)MemberwiseClone();
+                var clone = (ExcelRange)MemberwiseClone();
                 // A fresh dictionary is needed because MemberwiseClone copies only the reference.
                 // Without it the clone and this object would add sort columns to the same
                 // dictionary.
-                sel.SortOptions = new Dictionary<int, SortOrder>();
-                parentWorksheet.RangeClones.Add(key, sel);
+                clone.SortOptions = new Dictionary<int, SortOrder>();
+                parentWorksheet.RangeClones.Add(key, clone);
             }
 
             return parentWorksheet.RangeClones[key];
@@ -314,7 +313,6 @@ namespace EvlaVik.Office.Excel
             // only when it is called directly.
             if (disposing && parentWorksheet.RangeClones.ContainsKey(key))
             {
-                parentWorksheet.RangeClones[key] = null;
                 parentWorksheet.RangeClones.Remove(key);
             }
         }
@@ -379,7 +377,7 @@ namespace EvlaVik.Office.Excel
         /// </summary>
         public bool IsReadOnly
         {
-            get { return (worksheet as ITabSheet).IsPasswordProtected; }
+            get { return worksheet.IsPasswordProtected; }
         }
 
         /// <summary>
@@ -455,7 +453,7 @@ namespace EvlaVik.Office.Excel
             // A plain value is used only when the cell has no formula. The checks that follow
             // overwrite it when the formula yields a typed result, so the last check that matches
             // wins. If none match, the result is an empty string.
-            if (range != null && !range.HasFormula && range != null && !range.HasExternalFormula)
+            if (range != null && !range.HasFormula && !range.HasExternalFormula)
                 calculatedValue = range.Value;
 
             if (range != null && range.HasFormulaStringValue)
@@ -603,7 +601,6 @@ namespace EvlaVik.Office.Excel
             {
                 // EntireRow covers every row the range touches, not just the cells at key.
                 var range = worksheet.Range[key].EntireRow;
-                var someColorThingy = range.CellStyle.Color;
                 return ColorTranslator.ToWin32(range.CellStyle.Color);
             }
             set { worksheet.Range[key].EntireRow.CellStyle.Color = ColorTranslator.FromWin32(value); }

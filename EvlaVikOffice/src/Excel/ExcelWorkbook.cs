@@ -73,7 +73,7 @@ namespace EvlaVik.Office.Excel
 		{
 			excelEngine = engine;
 			Worksheets = new ExcelWorksheets(engine);
-			workbook = engine.Excel.Workbooks.Open(xlStream); // only works from a icrosoft excel file format, not the ole derivative
+			workbook = engine.Excel.Workbooks.Open(xlStream); // only works from a Microsoft Excel file format, not the OLE derivative
 			Worksheets.Populate(workbook);
 		}
 		
@@ -142,7 +142,7 @@ namespace EvlaVik.Office.Excel
 		/// <summary>
 		/// Save the current workbook by the given pathname.
 		/// </summary>
-		/// <param name="pathName">Pathname of the output charat.</param>
+		/// <param name="pathName">Pathname of the output workbook.</param>
 		public void SaveAs(string pathName)
 		{
 			SaveAsInternal(pathName, ExcelSaveTypes.ExcelWorkbook);
@@ -151,7 +151,7 @@ namespace EvlaVik.Office.Excel
 		/// <summary>
 		/// Save the workbook as a given format by the given pathname.
 		/// </summary>
-		/// <param name="pathName">Pathname of the output charat.</param>
+		/// <param name="pathName">Pathname of the output workbook.</param>
 		/// <param name="fileVersion">One of the Excel file formats (97-2003+).</param>
 		/// <param name="type">Type of Excel file to write.</param>
 		public void SaveAsFormat(string pathName, ExcelFileVersions fileVersion, ExcelSaveTypes type = ExcelSaveTypes.ExcelWorkbook)

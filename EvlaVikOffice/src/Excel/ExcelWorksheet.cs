@@ -183,7 +183,7 @@ namespace EvlaVik.Office.Excel
         }
 
         /// <summary>
-        /// Dispose augumented method.
+        /// Releases the cloned ranges and suppresses finalization.
         /// </summary>
         public void Dispose()
         {
@@ -239,7 +239,7 @@ namespace EvlaVik.Office.Excel
         public void InsertRow(int row) { worksheet.InsertRow(row); }
         public void InsertRows(int row, int count) { worksheet.InsertRow(row, count); }
 
-        public void ShowRow(int columnNumber) { worksheet.ShowRow(columnNumber, true); }
+        public void ShowRow(int row) { worksheet.ShowRow(row, true); }
         public void ShowRows(int firstRow, int count)
         {
             // Covers firstRow to firstRow + count - 1. A count of zero or less does nothing.
@@ -249,7 +249,7 @@ namespace EvlaVik.Office.Excel
             }
         }
 
-        public void HideRow(int columnNumber) { worksheet.ShowRow(columnNumber, false); }
+        public void HideRow(int row) { worksheet.ShowRow(row, false); }
         public void HideRows(int firstRow, int count)
         {
             for (var rowNumber = 0; rowNumber < count; rowNumber++)

@@ -28,10 +28,10 @@ namespace EvlaVik.Office.Test
         /// </summary>
         public void CreateComplexObject()
         {
-            var wbs = excelHandler.Workbooks.Create();
-            wbs.Worksheets.Create("Sheet");
-            wbs.Worksheets.Create("Two");
-            wbs.Worksheets.Create("Three");
+            var workbook = excelHandler.Workbooks.Create();
+            workbook.Worksheets.Create("Sheet");
+            workbook.Worksheets.Create("Two");
+            workbook.Worksheets.Create("Three");
         }
     }
 }
