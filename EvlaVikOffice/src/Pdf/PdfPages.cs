@@ -33,8 +33,7 @@ namespace EvlaVik.Office.Pdf
 			// another full set, because the list is never cleared first.
 			foreach (Syncfusion.Pdf.PdfPage currentPage in pdfDocument.Pages)
 			{
-				PdfPage csPdfPage = new PdfPage(pdfDocument);
-				Add(csPdfPage);
+				Add(new PdfPage(pdfDocument));
 			}
 		}
 	}

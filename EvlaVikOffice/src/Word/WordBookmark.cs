@@ -55,7 +55,7 @@ namespace EvlaVik.Office.Word
         }
 
         /// <summary>
-        /// True if this bookmark is part of a range across multiple paragraphs. They cannot be uesd in mail-merge, and may break if multiple bookmarks share a paragraph.
+        /// True if this bookmark is part of a range across multiple paragraphs. They cannot be used in mail-merge, and may break if multiple bookmarks share a paragraph.
         /// </summary>
         public bool IsIncompatible { get; private set; }
 

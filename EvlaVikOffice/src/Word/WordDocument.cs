@@ -223,11 +223,11 @@ namespace EvlaVik.Office.Word
             // Uses the current PdfSettings object, so settings changed before this call apply to
             // the conversion.
             DocToPDFConverter converter = new DocToPDFConverter { Settings = PdfSettings.SettingsObject };
-            PdfDocument tp = converter.ConvertToPDF(wordDocument);
+            PdfDocument convertedPdf = converter.ConvertToPDF(wordDocument);
             converter.Dispose();
 
-            PdfLoadedDocument loadedDocument = this.PreparePdf(tp);
-            tp.Close(true);
+            PdfLoadedDocument loadedDocument = this.PreparePdf(convertedPdf);
+            convertedPdf.Close(true);
             try
             {
                 loadedDocument.Save(pathName);
@@ -255,7 +255,7 @@ namespace EvlaVik.Office.Word
 
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing & wordDocument != null)
+            if (disposing && wordDocument != null)
             {
                 wordDocument.Dispose();
             }

@@ -57,9 +57,9 @@ namespace EvlaVik.Office.Word
         /// </summary>
         public void SaveAll()
         {
-            foreach (WordDocument d in this.documents)
+            foreach (WordDocument document in this.documents)
             {
-                d.Save();
+                document.Save();
             }
         }
 
@@ -72,9 +72,9 @@ namespace EvlaVik.Office.Word
         protected virtual void Dispose(bool disposing)
         {
             if (this.documents == null) { return; }
-            foreach (var d in this.documents)
+            foreach (var document in this.documents)
             {
-                d.Dispose();
+                document.Dispose();
             }
             // Nulling the list makes a repeated Dispose return early at the check above.
             this.documents = null;

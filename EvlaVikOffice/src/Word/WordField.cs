@@ -77,7 +77,7 @@ namespace EvlaVik.Office.Word
                 // Blank or whitespace-only text falls back to FieldValue.
                 if (field is WTextFormField f && string.IsNullOrWhiteSpace(f.Text))
                 {
-                    return f?.FieldValue;
+                    return f.FieldValue;
                 }
                 return (field as WTextFormField)?.Text;
             }

@@ -45,13 +45,11 @@ namespace EvlaVik.Office.Word
         [ComVisible(false)]
         public void Populate()
         {
-            WordParagraph paragraph;
             // Takes a snapshot of the section's paragraphs; calling Populate again adds
             // duplicates.
             foreach (IWParagraph item in section.Paragraphs)
             {
-                paragraph = new WordParagraph(section, item);
-                Add(paragraph);
+                Add(new WordParagraph(section, item));
             }
         }
     }
