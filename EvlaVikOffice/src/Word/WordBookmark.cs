@@ -29,11 +29,11 @@ namespace EvlaVik.Office.Word
             // IsIncompatible stays false; Text then returns "" and AppendText returns null.
             if (this.wordDocument.Bookmarks.FindByName(bookmarkName) is Bookmark bookmark)
             {
-                OwnerParagraph = ((ParagraphItem)bookmark.BookmarkStart).OwnerParagraph;
+                OwnerParagraph = bookmark.BookmarkStart.OwnerParagraph;
                 // A start and end in different paragraphs mark the bookmark incompatible, which
                 // makes AppendText and ReplaceText throw.
-                IsIncompatible = ((ParagraphItem) bookmark.BookmarkStart).OwnerParagraph !=
-                                 ((ParagraphItem) bookmark.BookmarkEnd).OwnerParagraph;
+                IsIncompatible = bookmark.BookmarkStart.OwnerParagraph !=
+                                 bookmark.BookmarkEnd.OwnerParagraph;
                 navigator = new BookmarksNavigator(wordDocument);
                 // The navigator is left positioned on this bookmark so ReplaceText can delete its
                 // content.

@@ -21,7 +21,7 @@ namespace EvlaVik.Office.Word
             // EnsureMinimum makes sure the header has a paragraph, so LastParagraph in the methods
             // below is never null.
             this.section = section;
-            (this.section.HeadersFooters.Header as WTextBody).EnsureMinimum();
+            this.section.HeadersFooters.Header.EnsureMinimum();
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace EvlaVik.Office.Word
         {
             // Each call appends to the header's last paragraph and returns a new wrapper around
             // the new range.
-            return new WordTextRange((section.HeadersFooters.Header as WTextBody).LastParagraph.AppendText(text));
+            return new WordTextRange(section.HeadersFooters.Header.LastParagraph.AppendText(text));
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace EvlaVik.Office.Word
         /// </summary>
         public void AppendLineBreak()
         {
-            (section.HeadersFooters.Header as WTextBody).LastParagraph.AppendBreak(BreakType.LineBreak);
+            section.HeadersFooters.Header.LastParagraph.AppendBreak(BreakType.LineBreak);
         }
     }
 }
