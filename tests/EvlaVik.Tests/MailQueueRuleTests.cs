@@ -9,8 +9,8 @@ using Xunit;
 namespace EvlaVik.Tests
 {
     /// <summary>
-    /// The rules the mail queue jobs rest on: profile and account choice, the reply-to entry ID, the
-    /// attachment list, the Demo switch and the log level filter.
+    /// The rules the mail queue program follows: profile and account choice, the reply-to entry ID,
+    /// the attachment list, the Demo switch and the log level filter.
     /// </summary>
     public class MailQueueRuleTests
     {

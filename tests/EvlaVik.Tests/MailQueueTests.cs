@@ -6,9 +6,9 @@ using Xunit;
 namespace EvlaVik.Tests
 {
     /// <summary>
-    /// One test a job of the mail queue program, run through Main on a queue file.
+    /// What the mail queue program does, run through Main on a queue file.
     /// </summary>
-    public class MailQueueJobTests
+    public class MailQueueTests
     {
         private const string DefaultStore = "Mailbox - Ann Smith";
 

@@ -10,7 +10,7 @@ using Xunit;
 namespace EvlaVik.Office.Tests
 {
     /// <summary>
-    /// The rules the Excel jobs rest on.
+    /// The rules the Excel handlers follow.
     /// </summary>
     public class ExcelRuleTests
     {

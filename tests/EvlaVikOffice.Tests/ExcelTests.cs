@@ -10,10 +10,10 @@ using Xunit;
 namespace EvlaVik.Office.Tests
 {
     /// <summary>
-    /// One test a job of the Excel part, called as a COM client calls it and checked by reading the
+    /// What the Excel part does, called as a COM client calls it and checked by reading the
     /// saved workbook back.
     /// </summary>
-    public class ExcelJobTests
+    public class ExcelTests
     {
         private readonly string folder = OfficeFolder.New();
 

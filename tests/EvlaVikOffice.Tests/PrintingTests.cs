@@ -11,7 +11,7 @@ namespace EvlaVik.Office.Tests
     /// Printing on the default printer, CUPS's PDF printer, which writes what it prints into $HOME/PDF;
     /// and the handler's own facts.
     /// </summary>
-    public class PrintingJobTests
+    public class PrintingTests
     {
         [Fact]
         public void WorksheetPrintsOnTheDefaultPrinter()

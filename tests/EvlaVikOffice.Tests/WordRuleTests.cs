@@ -8,7 +8,7 @@ using Xunit;
 namespace EvlaVik.Office.Tests
 {
     /// <summary>
-    /// The rules the Word jobs rest on.
+    /// The rules the Word handlers follow.
     /// </summary>
     public class WordRuleTests
     {

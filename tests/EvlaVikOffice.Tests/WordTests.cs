@@ -10,10 +10,10 @@ using Xunit;
 namespace EvlaVik.Office.Tests
 {
     /// <summary>
-    /// One test a job of the Word part and the PDF wrapper, called as a COM client calls them and
+    /// What the Word part and the PDF wrapper do, called as a COM client calls them and
     /// checked by reading the saved document back.
     /// </summary>
-    public class WordJobTests
+    public class WordTests
     {
         private readonly string folder = OfficeFolder.New();
 
